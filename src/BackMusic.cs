@@ -76,7 +76,7 @@ public class BackMusic : MonoBehaviour {
         {
             // A track whose clip name matches the one already playing is skipped, so scenes
             // sharing a clip keep it running without a restart.
-            if (sceneMusic[i].sceneName == OBTAVEL_Prototype.SceneLoader.Instance.
+            if (sceneMusic[i].sceneName == PSV_Prototype.SceneLoader.Instance.
                 GetCurrentScene().ToString() && 
                 exSceneTrack != sceneMusic[i].sceneTrack.name)
             {

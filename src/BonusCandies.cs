@@ -1,4 +1,4 @@
-using OBTAVEL_Prototype;
+using PSV_Prototype;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;

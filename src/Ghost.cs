@@ -37,7 +37,7 @@ public class Ghost : MonoBehaviour {
             transform.localScale = new Vector3(-1, 1, 1);
         }
 
-        transform.DOMove(to.transform.position, (1.0f/speed));
+        transform.DOMove(to.transform.position, (1.0f/speed)).OnComplete(Suicide);
         transform.DOLocalMoveY((transform.localPosition.y - workTime), suspenceTime).SetLoops(-1, LoopType.Yoyo).ChangeStartValue(transform.localPosition.y + workTime);
     }
 

@@ -1,6 +1,6 @@
 using System.Collections;
 using DG.Tweening;
-using OBTAVEL_Prototype;
+using PSV_Prototype;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

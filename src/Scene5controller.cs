@@ -1,4 +1,4 @@
-using OBTAVEL_Prototype;
+using PSV_Prototype;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

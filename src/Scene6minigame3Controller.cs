@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
-using OBTAVEL_Prototype;
+using PSV_Prototype;
 
 /// <summary>
 /// Drives the three stages in a fixed order: intro, flies, slime, then pumpkins. Stage changes come

@@ -1,6 +1,6 @@
 using System.Collections;
 using UnityEngine;
-using OBTAVEL_Prototype;
+using PSV_Prototype;
 using DG.Tweening;
 
 public class Scene7 : MonoBehaviour

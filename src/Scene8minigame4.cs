@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using OBTAVEL_Prototype;
+using PSV_Prototype;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

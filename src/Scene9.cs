@@ -1,5 +1,5 @@
 using DG.Tweening;
-using OBTAVEL_Prototype;
+using PSV_Prototype;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -52,7 +52,7 @@ namespace velrovik
             // character at x=5 picks pumpkins with x in (7, 15).
             var sleepPumpkins = pumpkins
                 .Where(pumpkin =>
-                    pumpkin.GetCurrentState() == Pumpkin.State.Sleep
+                    pumpkin.GetCurrentState() == Pumpkin.State.SLEEP
                     && pumpkin.transform.position.x - DgiController.GetInstance().GetPosition().x < 10
                     && pumpkin.transform.position.x - DgiController.GetInstance().GetPosition().x > 2
                 ).ToArray();

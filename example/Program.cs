@@ -1,0 +1,36 @@
+using System;
+using PSV_Prototype;
+using UnityEngine;
+
+/// <summary>
+/// Starts the game at the main menu (or the scene named) and plays the commands read from
+/// standard input: dotnet run --project example -- [--seed N] [--prefs FILE] [SCENE]
+/// </summary>
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        int seed = Environment.TickCount;
+        string prefs = "game.prefs", scene = Scenes.Scene0menu.ToString();
+        for (int i = 0; i < args.Length; i++)
+        {
+            if (args[i] == "--seed") seed = int.Parse(args[++i]);
+            else if (args[i] == "--prefs") prefs = args[++i];
+            else scene = args[i];
+        }
+        Start(scene, seed, prefs);
+        string line;
+        while ((line = Console.ReadLine()) != null && Player.Run(line)) { }
+        return 0;
+    }
+
+    /// <summary>A fresh engine with the game's scenes, opened at the given scene.</summary>
+    public static void Start(string scene, int seed, string prefsFile)
+    {
+        Host.Reset(seed);
+        PlayerPrefs.UseFile(prefsFile);
+        GameScenes.Register();
+        Host.Build(Common.Persistent);
+        Host.LoadScene(scene);
+    }
+}
