@@ -25,10 +25,11 @@ public static class Program
     }
 
     /// <summary>A fresh engine with the game's scenes, opened at the given scene.</summary>
-    public static void Start(string scene, int seed, string prefsFile)
+    public static void Start(string scene, int seed, string prefsFile, Action beforeLoad = null)
     {
         Host.Reset(seed);
         PlayerPrefs.UseFile(prefsFile);
+        beforeLoad?.Invoke();
         GameScenes.Register();
         Host.Build(Common.Persistent);
         Host.LoadScene(scene);

@@ -27,7 +27,7 @@ namespace DG.Tweening
         internal int loops = 1, completedLoops;
         internal LoopType loopType;
         internal Ease ease = DOTween.defaultEaseType;
-        internal bool isPlaying = true, killed, started, unscaled;
+        internal bool isPlaying = true, killed, started;
         internal Sequence parent;
         internal TweenCallback onStart, onUpdate, onStepComplete, onComplete;
         internal TweenCallback<int> onWaypointChange;
@@ -82,7 +82,7 @@ namespace DG.Tweening
             catch (Exception e) { Debug.LogWarning("DOTween: an error in a tween callback was caught: " + e); }
         }
 
-        internal bool Matches(object idOrTarget) => idOrTarget != null && (idOrTarget.Equals(id) || ReferenceEquals(idOrTarget, target));
+        internal bool Matches(object idOrTarget) => idOrTarget != null && ((id != null && idOrTarget.Equals(id)) || ReferenceEquals(idOrTarget, target));
     }
 
     /// <summary>A tween of one value: `begin` captures the start (at start time) and sets `apply`.</summary>
@@ -116,7 +116,7 @@ namespace DG.Tweening
             if (newDuration >= 0) duration = newDuration;
             if (started)
             {
-                position = 0;
+                position = played = 0;
                 completedLoops = 0;
                 Begin();
             }
@@ -211,8 +211,8 @@ namespace DG.Tweening
 
         static bool Live(Tween t) => !t.killed && t.parent == null;
 
-        /// <summary>Runs one frame: every tween that existed before this call advances (scaled dt,
-        /// or unscaled for DelayedCall); destroyed targets kill their tweens silently.</summary>
+        /// <summary>Runs one frame: every tween that existed before this call advances in scaled
+        /// time; destroyed targets kill their tweens silently.</summary>
         internal static void Tick(float dt)
         {
             int n = tweens.Count;
@@ -225,7 +225,7 @@ namespace DG.Tweening
                     t.killed = true;
                     continue;
                 }
-                float d = (t.unscaled ? Time.unscaledDeltaTime : dt) * t.timeScale;
+                float d = dt * t.timeScale;
                 if (!t.isPlaying || d <= 0) continue;
                 try { t.Step(d); }
                 catch (Exception e)
@@ -279,8 +279,8 @@ namespace DG.Tweening
     public static class DOVirtual
     {
         /// <summary>Calls back after `delay` seconds; like DOTween, by default it ignores Time.timeScale.</summary>
-        public static Tween DelayedCall(float delay, TweenCallback callback, bool ignoreTimeScale = true) =>
-            new DelayTween(delay) { onComplete = callback, unscaled = ignoreTimeScale };
+        public static Tween DelayedCall(float delay, TweenCallback callback) =>
+            new DelayTween(delay) { onComplete = callback };
 
         public static Tweener Float(float from, float to, float duration, TweenCallback<float> onVirtualUpdate) =>
             ShortcutExtensions.Make(null, () => from, v => onVirtualUpdate(v), to, duration, (a, b, p) => a + (b - a) * p);

@@ -280,7 +280,7 @@ namespace UnityEngine
 
         internal static void ResetAll()
         {
-            foreach (var g in objects.ToList()) g.destroyed = true;
+            foreach (var g in objects.ToList()) { g.destroyed = true; g.components.ForEach(c => c.destroyed = true); }
             objects.Clear();
             pendingDestroy.Clear();
             coroutines.Clear();

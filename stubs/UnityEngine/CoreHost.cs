@@ -63,6 +63,8 @@ namespace UnityEngine
             SceneManagement.SceneManager.Reset();
             PlayerPrefs.UseFile(null);
             Random.InitState(seed);
+            Screen.width = 1920;
+            Screen.height = 1080;
             DG.Tweening.DOTween.ResetStatics();
             Input.ResetStatics();
             EasyTouch.ResetStatics();

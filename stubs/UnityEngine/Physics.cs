@@ -146,6 +146,14 @@ namespace UnityEngine
     public static class Physics2D
     {
         static Dictionary<(int, int), (Collider2D a, Collider2D b, bool trigger)> contacts = new Dictionary<(int, int), (Collider2D, Collider2D, bool)>();
+        static readonly HashSet<int> ignoredLayers = new HashSet<int>();
+
+        /// <summary>Host: two layers whose colliders pass through each other, as the project's layer collision matrix says.</summary>
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            if (ignore) ignoredLayers.Add(1 << layer1 | 1 << layer2);
+            else ignoredLayers.Remove(1 << layer1 | 1 << layer2);
+        }
 
         /// <summary>Enabled colliders on active objects, oldest first.</summary>
         internal static List<Collider2D> Colliders() => Engine.Components<Collider2D>().Where(c => c.Live).ToList();
@@ -222,7 +230,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < cols.Count; j++)
                 {
                     Rigidbody2D ra = bodies[i], rb = bodies[j];
-                    if (ra == null && rb == null || ra == rb) continue;
+                    if (ra == null && rb == null || ra == rb || ignoredLayers.Contains(1 << cols[i].gameObject.layer | 1 << cols[j].gameObject.layer)) continue;
                     Vector2 gap = boxes[i].c - boxes[j].c, reach = boxes[i].h + boxes[j].h;
                     if (Mathf.Abs(gap.x) >= reach.x || Mathf.Abs(gap.y) >= reach.y) continue;
                     bool trigger = cols[i].isTrigger || cols[j].isTrigger;

@@ -10,15 +10,19 @@ using Xunit;
 /// </summary>
 public static class Play
 {
+    /// <summary>A fresh game at the scene, with the given saved ints ("key=value"), after its first frame.</summary>
     public static void Start(string scene, int seed = 1, params string[] prefs)
     {
-        Program.Start(scene, seed, null);
-        Host.Output = null;
-        foreach (string p in prefs)
+        Program.Start(scene, seed, null, () =>
         {
-            string[] kv = p.Split('=');
-            PlayerPrefs.SetInt(kv[0], int.Parse(kv[1]));
-        }
+            Host.Output = null;
+            foreach (string p in prefs)
+            {
+                string[] kv = p.Split('=');
+                PlayerPrefs.SetInt(kv[0], int.Parse(kv[1]));
+            }
+        });
+        Host.Frame();
     }
 
     public static void Do(params string[] commands)
