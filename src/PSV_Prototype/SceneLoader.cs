@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 using UnityEngine.SceneManagement;
 
 namespace PSV_Prototype
@@ -39,8 +40,13 @@ namespace PSV_Prototype
             return (Scenes)Enum.Parse(typeof(Scenes), SceneManager.GetActiveScene().name);
         }
 
+        /// <summary>
+        /// A scene opened from the pause panel starts unpaused.
+        /// </summary>
         public void SwitchToScene(Scenes scene, TransitionMethod method = TransitionMethod.Default, float delay = -1f, LoadSceneMode mode = LoadSceneMode.Single)
         {
+            Time.timeScale = 1;
+            AudioController.Pause(false);
             SceneManager.LoadScene(scene.ToString(), mode);
         }
     }

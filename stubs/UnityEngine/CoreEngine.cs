@@ -85,25 +85,32 @@ namespace UnityEngine
             if (!obj) return;
             if (obj is GameObject go)
             {
-                foreach (var g in Subtree(go).Reverse().ToList())
+                var all = Subtree(go).Reverse().ToList();
+                var scripts = all.SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(m => m.awoken).ToList();
+                foreach (var m in scripts.Where(m => m.enabled && m.gameObject.activeInHierarchy)) m.Call("OnDisable");
+                foreach (var m in scripts) m.Call("OnDestroy");
+                foreach (var g in all)
                 {
-                    bool wasActive = g.activeInHierarchy;
-                    foreach (var c in g.components.ToList()) DestroyComponent(c, wasActive);
+                    g.components.ForEach(Gone);
                     g.destroyed = true;
                 }
                 go.transform.parentT?.children.Remove(go.transform);
                 objects.RemoveAll(g => g.destroyed);
             }
-            else if (obj is Component c && !(c is Transform)) { DestroyComponent(c, c.gameObject.activeInHierarchy); c.gameObject.components.Remove(c); }
+            else if (obj is Component c && !(c is Transform))
+            {
+                if (c is MonoBehaviour m && m.awoken)
+                {
+                    if (m.enabled && c.gameObject.activeInHierarchy) m.Call("OnDisable");
+                    m.Call("OnDestroy");
+                }
+                Gone(c);
+                c.gameObject.components.Remove(c);
+            }
         }
 
-        static void DestroyComponent(Component c, bool wasActive)
+        static void Gone(Component c)
         {
-            if (c is MonoBehaviour m && m.awoken)
-            {
-                if (wasActive && m.enabled) m.Call("OnDisable");
-                m.Call("OnDestroy");
-            }
             c.destroyed = true;
             coroutines.RemoveAll(x => x.owner == c);
             invokes.RemoveAll(x => x.owner == c);

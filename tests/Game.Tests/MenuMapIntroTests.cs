@@ -111,3 +111,28 @@ public class MenuMapIntroTests
         Assert.Equal(0.9f, GameObject.Find("Logo").transform.localScale.x, 3);
     }
 }
+
+public class PauseTests
+{
+    [Fact]
+    public void PauseHaltsTheSceneTheBlockerResumesAndRestartReloads()
+    {
+        Play.Start("Scene2minigame1", 3);
+        Play.Do("wait 1");
+        GameObject snail = GameObject.FindWithTag("snail");
+        Vector3 at = snail.transform.position;
+        float time = Time.time;
+        Play.Do("click PauseButton", "wait 2");
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(AudioListener.pause);
+        Assert.Equal(at, snail.transform.position);
+        Assert.Equal(time, Time.time);
+        Play.Do("click pauseBlocker", "wait 1");
+        Assert.Equal(1, Time.timeScale);
+        Assert.NotEqual(at, snail.transform.position);
+        Play.Do("click PauseButton", "click RestartButton", "wait 1");
+        Assert.Equal(new[] { "Scene2minigame1", "Scene2minigame1" }, Play.Log("scene").ToArray());
+        Assert.Equal(1, Time.timeScale);
+        Assert.False(AudioListener.pause);
+    }
+}
