@@ -25,6 +25,7 @@ namespace UnityEngine
         List<(string state, float time, string message)> events = new List<(string, float, string)>();
         [NonSerialized] string state = "default";
         [NonSerialized] float stateTime;
+        [NonSerialized] (string state, string log) queued;
         [NonSerialized] readonly HashSet<int> fired = new HashSet<int>();
         [NonSerialized] readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
@@ -49,8 +50,10 @@ namespace UnityEngine
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex) =>
             isActiveAndEnabled ? new[] { new AnimatorClipInfo { clip = new AnimationClip(state) } } : new AnimatorClipInfo[0];
 
+        /// <summary>A state whose clip has events plays them all before a new state takes over (exit time).</summary>
         void Play(string newState, string logText)
         {
+            if (Pending()) { queued = (newState, logText); return; }
             state = newState;
             stateTime = 0;
             fired.Clear();
@@ -64,7 +67,15 @@ namespace UnityEngine
             string playing = state;
             for (int i = 0; i < events.Count && state == playing; i++)
                 if (events[i].state == state && events[i].time <= stateTime && fired.Add(i)) gameObject.SendMessage(events[i].message);
+            if (queued.state != null && !Pending())
+            {
+                var next = queued;
+                queued = default;
+                Play(next.state, next.log);
+            }
         }
+
+        bool Pending() => Enumerable.Range(0, events.Count).Any(i => events[i].state == state && !fired.Contains(i));
     }
 
     /// <summary>No particles are simulated: playing, emitting and the settings the scripts change.</summary>
