@@ -266,7 +266,11 @@ namespace UnityEngine
             if (bodyGo != null && bodyGo != c.gameObject) bodyGo.SendMessage(message, arg);
         }
 
-        internal static void ResetStatics() => contacts.Clear();
+        internal static void ResetStatics()
+        {
+            contacts.Clear();
+            ignoredLayers.Clear();
+        }
     }
 
     public struct Ray
