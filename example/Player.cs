@@ -93,10 +93,7 @@ public static class Player
     static void Objects(string tag)
     {
         foreach (GameObject go in GameObject.FindGameObjectsWithTag(tag))
-        {
-            var anim = go.GetComponentInChildren<Animator>();
-            Say(go.name + " " + go.transform.position + " scale " + go.transform.localScale + (anim != null && anim.enabled ? "" : " still"));
-        }
+            Say(go.name + " " + go.transform.position + " scale " + go.transform.localScale);
         Say(GameObject.FindGameObjectsWithTag(tag).Length + " " + tag);
     }
 }

@@ -14,7 +14,7 @@ public static class Scene0menuBuilder
         logo.Add<MenuLogo>();
         Common.Camera(logo.Add<Resize>(r => { r.yOffset = 0.8f; r.scaleX = 0.9f; r.scaleY = 0.9f; }));
 
-        Transform skeleton = Obj("Skeleton", null, -10, -3).transform;
+        Transform skeleton = Obj("Skeleton", null, -10, -3, "skeleton").transform;
         Transform[] waypoints = Points(null, "SkeletonWaypoint", -6, -3, -2, -2.5f, 2, -3, 10, -3);
         GameObject hand = Obj("HandPumpkin", null, 6, -4);
         GameObject handArm = Obj("Hand", hand.transform);
