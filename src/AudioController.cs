@@ -97,7 +97,7 @@ public static class AudioController
     {
         if (source == null)
         {
-            source = musicSource != null ? musicSource : musicSource = Holder.AddComponent<AudioSource>();
+            source = musicSource != null ? musicSource : Holder.AddComponent<AudioSource>();
         }
         musicSource = source;
         PlayStream(source, LanguageAudio.GetSoundByName(name, true), true);
