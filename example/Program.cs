@@ -31,7 +31,6 @@ public static class Program
         PlayerPrefs.UseFile(prefsFile);
         beforeLoad?.Invoke();
         GameScenes.Register();
-        Host.Build(Common.Persistent);
         Host.LoadScene(scene);
     }
 }

@@ -165,13 +165,10 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- the frame
 
-        internal static int frameCount;
-
         internal static void Frame(float step)
         {
-            frameCount++;
             float dt = step * Time.timeScale;
-            Time.Advance(step, dt);
+            Time.Advance(dt);
             Input.BeginFrame();
             Physics2D.Step(dt);
             EasyTouch.Tick();
@@ -300,27 +297,22 @@ namespace UnityEngine
 
     public static class Time
     {
-        internal static double timeD, unscaledD;
+        internal static double timeD;
         public static float timeScale = 1f;
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time => (float)timeD;
-        public static float unscaledTime => (float)unscaledD;
-        public static int frameCount => Engine.frameCount;
 
-        internal static void Advance(float step, float dt)
+        internal static void Advance(float dt)
         {
-            unscaledDeltaTime = step;
             deltaTime = dt;
-            unscaledD += step;
             timeD += dt;
         }
 
         internal static void Reset()
         {
-            timeD = unscaledD = 0;
+            timeD = 0;
             timeScale = 1;
-            deltaTime = unscaledDeltaTime = 0;
+            deltaTime = 0;
         }
     }
 

@@ -52,7 +52,6 @@ namespace UnityEngine
             for (int i = (int)Math.Round(seconds / FrameStep); i > 0; i--) Frame();
         }
 
-        public static IEnumerable<GameObject> Objects => Engine.Live();
         public static IEnumerable<string> Prefs => PlayerPrefs.Dump();
 
         /// <summary>A fresh engine: no objects, time 0, empty prefs in memory, seeded Random.</summary>

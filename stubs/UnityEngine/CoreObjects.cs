@@ -229,7 +229,6 @@ namespace UnityEngine
     public partial class RectTransform : Transform
     {
         public Vector2 sizeDelta;
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
     }
 
     /// <summary>A started coroutine: a stack of enumerators and what the top one waits for.</summary>
@@ -284,7 +283,6 @@ namespace UnityEngine
         }
         public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
         public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-        public bool IsInvoking(string methodName) => Engine.invokes.Any(i => i.owner == this && i.method == methodName);
 
         internal System.Reflection.MethodInfo Find(string method)
         {
