@@ -10,6 +10,7 @@ public static class AudioController
 {
     private static GameObject holder;
     private static AudioSource musicSource;
+    private static SequencePlayer sequencer;
     private static readonly List<AudioSource> sources = new List<AudioSource>();
 
     private static GameObject Holder
@@ -19,7 +20,6 @@ public static class AudioController
             if (holder == null)
             {
                 holder = new GameObject("AudioController");
-                holder.AddComponent<SequencePlayer>();
                 Object.DontDestroyOnLoad(holder);
                 sources.Clear();
                 musicSource = null;
@@ -43,8 +43,6 @@ public static class AudioController
             sources.Add(source);
         }
         source.volume = volume;
-        // Sounds follow the same setting as the music.
-        source.mute = PlayerPrefs.GetInt("sounds_on", 1) == 0;
         PlayStream(source, clip, false);
         return clip.length;
     }
@@ -59,7 +57,11 @@ public static class AudioController
         {
             length += entry.StartsWith("||") ? float.Parse(entry.Substring(2), System.Globalization.CultureInfo.InvariantCulture) : GetSoundsLength(entry);
         }
-        Holder.GetComponent<SequencePlayer>().StartCoroutine(PlaySequence(sequence, delay));
+        if (sequencer == null)
+        {
+            sequencer = new GameObject("SoundSequences").AddComponent<SequencePlayer>();
+        }
+        sequencer.StartCoroutine(PlaySequence(sequence, delay));
         return length;
     }
 
@@ -143,6 +145,8 @@ public static class AudioController
         }
         source.clip = clip;
         source.loop = loop;
+        // Every sound, voice line and music loop follows the sound setting.
+        source.mute = PlayerPrefs.GetInt("sounds_on", 1) == 0;
         source.Play();
     }
 
@@ -155,7 +159,7 @@ public static class AudioController
     }
 
     /// <summary>
-    /// Runs the sound sequences' coroutines on the persistent object.
+    /// Runs the sound sequences' coroutines on an object of the current scene, so a scene switch stops them.
     /// </summary>
     private class SequencePlayer : MonoBehaviour
     {

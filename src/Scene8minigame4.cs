@@ -103,7 +103,7 @@ public class Scene8minigame4 : MonoBehaviour
     {
         // Skipping grants a fixed 50 points before running the normal ending.
         ProgressBar.Instance.AddPoints(50);
-        clock.OnTimeEnd -= EndLevel;
+        clock.filler.DOKill();
         EndLevel();
     }
 

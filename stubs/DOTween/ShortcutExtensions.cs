@@ -179,8 +179,10 @@ namespace DG.Tweening
             ScrambleMode scrambleMode = ScrambleMode.None, string scrambleChars = null) =>
             Make(target, () => target.text ?? "", v => target.text = v, endValue ?? "", duration, (from, to, p) =>
             {
+                // The new text is typed in while what is left of the old one shrinks away by the end.
                 int n = (int)Math.Round(to.Length * Mathf.Clamp01(p));
-                return to.Substring(0, n) + (from.Length > n ? from.Substring(n) : "");
+                int left = Math.Min(from.Length, Math.Max(n, (int)Math.Round(from.Length * (1 - Mathf.Clamp01(p)))));
+                return to.Substring(0, n) + (left > n ? from.Substring(n, left - n) : "");
             });
 
         public static Tweener DOValue(this Slider target, float endValue, float duration) =>

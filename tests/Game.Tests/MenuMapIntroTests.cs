@@ -95,6 +95,8 @@ public class MenuMapIntroTests
         Assert.Equal("musicCartoon", music.clip.name);
         Assert.True(music.mute);
         Assert.DoesNotContain("musicCartoon", Play.Log("audio"));
+        Play.Do("load Scene8minigame4", "wait 0.1");
+        Assert.Contains("cleaner (muted)", Play.Log("audio"));
     }
 
     [Fact]
@@ -130,8 +132,9 @@ public class PauseTests
         Play.Do("click pauseBlocker", "wait 1");
         Assert.Equal(1, Time.timeScale);
         Assert.NotEqual(at, snail.transform.position);
-        Play.Do("click PauseButton", "click RestartButton", "wait 1");
+        Play.Do("click PauseButton", "click RestartButton", "wait 3");
         Assert.Equal(new[] { "Scene2minigame1", "Scene2minigame1" }, Play.Log("scene").ToArray());
+        Assert.DoesNotContain("hp-8", Play.Log("audio"));
         Assert.Equal(1, Time.timeScale);
         Assert.False(AudioListener.pause);
     }

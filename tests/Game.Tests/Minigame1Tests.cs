@@ -80,6 +80,7 @@ public class Minigame1Tests
 
         Play.Do("click BuyButton", "click AcceptSnail", "wait 6");
         Assert.Equal(0, Play.Pref("candiesNumber"));
+        Assert.Equal("0", CandyPanel.Instance.text.text);
         Assert.Contains("body eat", Play.Log("anim"));
         Assert.Equal(2, Tagged("snail").Length);
 

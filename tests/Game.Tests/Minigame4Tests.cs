@@ -31,6 +31,7 @@ public class Minigame4Tests
 
         Scene8minigame4 game = Game;
         Play.Do("click SkipButton", "wait 25");
+        Assert.Empty(Play.Log("warning"));
         Assert.Equal(0, game.parallax.scrollSpeed);
         Assert.True(game.bag.activeSelf);
         Assert.Contains("bags", Play.Log("audio"));
