@@ -1,5 +1,6 @@
 using PSV_Prototype;
 using UnityEngine;
+using velrovik;
 using static Build;
 
 /// <summary>
@@ -45,7 +46,8 @@ public static class Scene0menuBuilder
         });
 
         Transform canvas = Common.Canvas();
-        Button("Play", canvas, () => SceneLoader.Instance.SwitchToScene(Scenes.Scene3Map));
+        UnityEngine.UI.Button play = Button("Play", canvas);
+        play.onClick.AddListener(play.gameObject.Add<SkipCutScene>().Set("sceneGoTo", Scenes.Scene3Map).GoToScene);
         UI("PointerTest", canvas, 700, -400).Add<Test>();
         Obj("SceneNames").Add<Test2>();
         GameObject result = UI("ResultPanel", canvas).Inactive();

@@ -1,6 +1,7 @@
 using PSV_Prototype;
 using UnityEngine;
 using UnityEngine.UI;
+using velrovik;
 using static Build;
 
 /// <summary>
@@ -68,7 +69,7 @@ public static class Scene11shopBuilder
         Button("FreeCandies", canvas, free.FreeCandies).transform.localPosition = new Vector3(800, -400, 0);
         Button back = Button("Back", canvas, shop.SetVisited);
         back.transform.localPosition = new Vector3(-820, 400, 0);
-        back.onClick.AddListener(() => SceneLoader.Instance.SwitchToScene(Scenes.Scene3Map));
+        back.onClick.AddListener(back.gameObject.Add<SkipCutScene>().Set("sceneGoTo", Scenes.Scene3Map).GoToScene);
     }
 
     /// <summary>The middle, right and left holders (in that order), each with its frame image first.</summary>

@@ -1,6 +1,7 @@
 using PSV_Prototype;
 using UnityEngine;
 using UnityEngine.UI;
+using velrovik;
 using static Build;
 
 /// <summary>
@@ -18,7 +19,8 @@ public static class Scene3MapBuilder
         for (int i = 0; i < firstScene.Length; i++)
         {
             Scenes scene = firstScene[i];
-            Button button = Button("Level" + i, canvas, () => SceneLoader.Instance.SwitchToScene(scene));
+            Button button = Button("Level" + i, canvas);
+            button.onClick.AddListener(button.gameObject.Add<SkipCutScene>().Set("sceneGoTo", scene).GoToScene);
             button.interactable = false;
             GameObject glow = UI("Glow" + i, button.transform);
             glow.Add<Animator>();
@@ -39,7 +41,8 @@ public static class Scene3MapBuilder
         Obj("Map").Add<Map>(m => m.blocker = blocker);
 
         CandyPanel candyPanel = Common.CandyPanel(canvas);
-        Button("Shop", canvas, () => SceneLoader.Instance.SwitchToScene(Scenes.Scene11shop));
+        Button shop = Button("Shop", canvas);
+        shop.onClick.AddListener(shop.gameObject.Add<SkipCutScene>().Set("sceneGoTo", Scenes.Scene11shop).GoToScene);
 
         GameObject bonus = UI("Bonus", canvas);
         GameObject bag = UI("BonusBag", bonus.transform);
@@ -61,11 +64,8 @@ public static class Scene3MapBuilder
         for (int i = 1; i < firstScene.Length; i++)
         {
             int index = i;
-            Button("TestUnlock" + i, canvas, () =>
-            {
-                unlock.Unlock(index);
-                SceneLoader.Instance.SwitchToScene(Scenes.Scene3Map);
-            });
+            Button test = Button("TestUnlock" + i, canvas, () => unlock.Unlock(index));
+            test.onClick.AddListener(test.gameObject.Add<SkipCutScene>().Set("sceneGoTo", Scenes.Scene3Map).GoToScene);
         }
     }
 }
