@@ -57,5 +57,6 @@ public class LevelProgress : MonoBehaviour
             ++i;
         }
         yield return new WaitForSeconds(0.5f);
+        onComplete.Invoke();
     }
 }

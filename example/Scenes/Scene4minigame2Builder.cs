@@ -81,7 +81,8 @@ public static class Scene4minigame2Builder
                 .Set("leftPos", Points(null, "left", -7.8f, -4.2f, -6.2f, -4.2f, -4.6f, -4.2f, -7f, -2.6f, -5.4f, -2.6f))
                 .Set("rightPos", Points(null, "right", 7.8f, -4.2f, 6.2f, -4.2f, 4.6f, -4.2f, 7f, -2.6f, 5.4f, -2.6f));
         });
-        Button("EndButton", progress.transform, caramel.SaveAndSwitchScene);
+        GameObject end = Button("EndButton", progress.transform, caramel.SaveAndSwitchScene).gameObject.Inactive();
+        progress.onComplete.AddListener(() => end.SetActive(true));
     }
 
     /// <summary>A crate at its side's slot, mirrored on the left; scale 0 for the ones the intro grows.</summary>

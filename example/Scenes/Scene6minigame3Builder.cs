@@ -17,7 +17,7 @@ public static class Scene6minigame3Builder
         Common.Camera();
         Transform canvas = Common.Canvas();
         Common.CandyPanel(canvas);
-        Common.LevelProgress(canvas);
+        LevelProgress progress = Common.LevelProgress(canvas);
         Common.PauseAndRestart(canvas);
 
         GameObject dieParticle = Host.Prefab(Obj("flyDie"));
@@ -79,7 +79,9 @@ public static class Scene6minigame3Builder
             .Set("slimeCount", slimes.Length)
             .Set("pumpkinPanel", pumpkinPanel)
             .Set("slimeColider", slimeColliders);
-        Button("NextButton", canvas, game.SwitcToScene).transform.localPosition = new Vector3(800, -420, 0);
+        GameObject next = Button("NextButton", canvas, game.SwitcToScene).gameObject.Inactive();
+        next.transform.localPosition = new Vector3(800, -420, 0);
+        progress.onComplete.AddListener(() => next.SetActive(true));
     }
 
     /// <summary>A fly prefab of one skin.</summary>

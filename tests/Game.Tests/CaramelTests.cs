@@ -26,7 +26,7 @@ public class CaramelTests
     public void CaramelMinigamePlaysThroughToTheMap()
     {
         Play.Start("Scene4minigame2", 1, "caramel_skin=1", "candiesNumber=5");
-        Play.Do("wait 7.5");
+        Play.Do("wait 7.5", "click EndButton");
         Assert.Contains("Monster skin a", Play.Log("spine"));
         Assert.True(UnityEngine.Object.FindObjectOfType<Clock>().filler.fillAmount > 0);
 
@@ -46,7 +46,7 @@ public class CaramelTests
 
         Play.Do("click EndButton");
         Assert.Equal(1, Play.Pref("level_2_unlocked"));
-        Assert.Equal("Scene3Map", Play.Log("scene").Last());
+        Assert.Equal(new[] { "Scene4minigame2", "Scene3Map" }, Play.Log("scene"));
     }
 
     /// <summary>A drop off the monster sends the item back to its spot; one on the monster is eaten.</summary>

@@ -50,7 +50,7 @@ public class Minigame3Tests
     public void FliesSlimesAndPumpkinsOpenLevel3AndTheOutro()
     {
         Play.Start("Scene6minigame3", 3, "fly_skin=2");
-        Play.Do("wait 2.5");
+        Play.Do("wait 2.5", "click NextButton");
         Assert.All(Flies(), f => Assert.Equal("fly2", f.GetComponent<SpriteRenderer>().sprite.name));
         KillFlies();
         Assert.Contains("flyDeath", Play.Log("audio"));
