@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Starts the game at the main menu (or the scene named) and plays the commands read from
-/// standard input: dotnet run --project example -- [--seed N] [--prefs FILE] [SCENE]
+/// standard input: dotnet run --project example -- [--seed N] [--prefs FILE] [--screen WxH] [SCENE]
 /// </summary>
 public static class Program
 {
@@ -12,13 +12,15 @@ public static class Program
     {
         int seed = Environment.TickCount;
         string prefs = "game.prefs", scene = Scenes.Scene0menu.ToString();
+        int[] screen = { 1920, 1080 };
         for (int i = 0; i < args.Length; i++)
         {
             if (args[i] == "--seed") seed = int.Parse(args[++i]);
             else if (args[i] == "--prefs") prefs = args[++i];
+            else if (args[i] == "--screen") screen = Array.ConvertAll(args[++i].Split('x'), int.Parse);
             else scene = args[i];
         }
-        Start(scene, seed, prefs);
+        Start(scene, seed, prefs, () => { Screen.width = screen[0]; Screen.height = screen[1]; });
         string line;
         while ((line = Console.ReadLine()) != null && Player.Run(line)) { }
         return 0;
