@@ -44,7 +44,7 @@ public static class Scene10minigame5Builder
         LevelProgress levelProgress = Common.LevelProgress(canvas);
         Common.PauseAndRestart(canvas);
 
-        GameObject hero = Obj("Dgi", null, -5, -2.5f);
+        GameObject hero = Obj("Brother", null, -5, -2.5f);
         Transform bagHolder = Obj("BagHolder", hero.transform, 0.8f, 0).transform;
         GameObject bag = Obj("Bag", bagHolder);
         Animator animator = hero.Add<Animator>();

@@ -12,10 +12,10 @@ public static class Scene1cartoonBuilder
     public static void Build()
     {
         Camera cam = Common.Camera();
-        GameObject bagPeppa = Obj("BagPeppa", null, 0, -3).Inactive();
-        GameObject bagGee = Obj("BagGee", null, 3, -3).Inactive();
-        Transform peppa = Obj("Peppa", null, -8, -2.5f).transform;
-        Transform gee = Obj("Gee", null, -10, -3).transform;
+        GameObject bagPeppa = Obj("HeroBag", null, 0, -3).Inactive();
+        GameObject bagGee = Obj("BrotherBag", null, 3, -3).Inactive();
+        Transform peppa = Obj("Hero", null, -8, -2.5f).transform;
+        Transform gee = Obj("Brother", null, -10, -3).transform;
         Transform crowd = Obj("Crowd", null, 20, -2).transform;
         var hands = new Animator[3];
         for (int i = 0; i < hands.Length; i++) hands[i] = Obj("Hand" + i, null, 10 + 2 * i, -4).Add<Animator>();

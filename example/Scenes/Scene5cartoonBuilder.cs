@@ -11,8 +11,8 @@ public static class Scene5cartoonBuilder
     {
         Common.Camera();
         Transform canvas = Common.Canvas();
-        Transform peppa = Hero("Peppa", -2.5f);
-        Transform george = Hero("George", 2.5f);
+        Transform peppaTransform = Hero("Hero", -2.5f);
+        Transform georgeTransform = Hero("Brother", 2.5f);
         GameObject pumpkin = Obj("Pumpkin", null, 0, -0.5f);
         Animator pumpkinAnimator = pumpkin.Add<Animator>(a => a.AddEvent("close", 0.5f, "RandomPumpkinCrySound"));
         GameObject bags = Obj("Bags", null, 0, -3.5f);
@@ -28,11 +28,11 @@ public static class Scene5cartoonBuilder
         Scene5controller scene = pumpkin.Add<Scene5controller>()
             .Set("bags", bags)
             .Set("foorPrints", footPrints)
-            .Set("peppaTransform", peppa)
-            .Set("georgeTransform", george)
+            .Set("peppaTransform", peppaTransform)
+            .Set("georgeTransform", georgeTransform)
             .Set("pumpkinTransform", pumpkin.transform)
-            .Set("peppaAnimator", peppa.GetComponent<Animator>())
-            .Set("georgeAnimator", george.GetComponent<Animator>())
+            .Set("peppaAnimator", peppaTransform.GetComponent<Animator>())
+            .Set("georgeAnimator", georgeTransform.GetComponent<Animator>())
             .Set("pumpkinAnimator", pumpkinAnimator)
             .Set("fly", Obj("Flies", null, 0, 1).Add<ParticleSystem>())
             .Set("smoke", Obj("Smoke", null, 0, -0.5f).Add<ParticleSystem>())

@@ -3,7 +3,7 @@ using static Build;
 
 /// <summary>
 /// Scene 7's cartoon: the heroes walk in, talk and show the gun while a ghost floats to and fro;
-/// the camera follows Peppa; then minigame 4 opens.
+/// the camera follows the hero; then minigame 4 opens.
 /// </summary>
 public static class Scene7cartoonBuilder
 {
@@ -11,7 +11,7 @@ public static class Scene7cartoonBuilder
     {
         Camera cam = Common.Camera();
         cam.transform.position = new Vector3(-5, 0, -10);
-        Animator peppa = Hero("peppa", -5), gee = Hero("gee", -12);
+        Animator peppa = Hero("hero", -5), gee = Hero("brother", -12);
         GameObject ghost = Obj("ghost", null, 11, 2, "ghost");
         ghost.Add<SpriteRenderer>();
         ghost.Add<Animator>();

@@ -18,8 +18,8 @@ public static class Scene8minigame4Builder
         });
         Obj("ground", null, 0, -3.8f, "ground").Box(40, 0.6f, true);
 
-        Animator peppa = Sprite("peppaCleaner", null, -3, -2.5f).Add<Animator>();
-        Animator gi = Sprite("gi", null, -6, -2.5f).Add<Animator>();
+        Animator peppaAnimator = Sprite("heroCleaner", null, -3, -2.5f).Add<Animator>();
+        Animator giAnimator = Sprite("brother", null, -6, -2.5f).Add<Animator>();
         GameObject bag = Sprite("bag", null, -3, -2.5f).Inactive();
         ParticleSystem particles1 = Obj("particles1", null, -3, -2.5f).Add<ParticleSystem>(p => p.loop = false);
         ParticleSystem particles2 = Obj("particles2", null, -3, -1.5f).Add<ParticleSystem>(p => p.loop = false);
@@ -70,14 +70,14 @@ public static class Scene8minigame4Builder
         {
             s.parallax = parallax;
             s.rearSight = sight;
-            s.peppaAnimator = peppa;
-            s.giAnimator = gi;
+            s.peppaAnimator = peppaAnimator;
+            s.giAnimator = giAnimator;
             s.ghostPrefabs = ghosts;
             s.ghostCooldown = 2.5f;
             s.waypoints = waypoints;
             s.progressBar = bar.gameObject.Rect();
             s.clock = clock;
-            s.peppaCleaner = peppa.gameObject;
+            s.peppaCleaner = peppaAnimator.gameObject;
             s.bag = bag;
             s.particles1 = particles1;
             s.particles2 = particles2;

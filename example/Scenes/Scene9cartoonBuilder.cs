@@ -2,15 +2,15 @@ using UnityEngine;
 using static Build;
 
 /// <summary>
-/// Scene 9's cartoon: the two heroes walk in, Peppa talks, turns and hushes, and minigame 5 opens.
+/// Scene 9's cartoon: the two heroes walk in, the hero talks, turns and hushes, and minigame 5 opens.
 /// </summary>
 public static class Scene9cartoonBuilder
 {
     public static void Build()
     {
         Common.Camera();
-        Transform peppa = Obj("Peppa", null, -6, -2.5f).transform;
-        Transform gee = Obj("Gee", null, -8, -3).transform;
+        Transform peppa = Obj("Hero", null, -6, -2.5f).transform;
+        Transform gee = Obj("Brother", null, -8, -3).transform;
         Obj("Scene9").Add<Scene9>(s =>
         {
             s.peppa = peppa;

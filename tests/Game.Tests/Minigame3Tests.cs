@@ -37,7 +37,7 @@ public class Minigame3Tests
         Play.Do("wait 2");
         Assert.Contains("Pumpkin close", Play.Log("anim"));
         Assert.Contains(Play.Log("audio"), a => a.StartsWith("cry"));
-        Assert.Equal(0.4f, GameObject.Find("George").transform.localScale.x, 3);
+        Assert.Equal(0.4f, GameObject.Find("Brother").transform.localScale.x, 3);
         Play.Do("click ContinueButton");
         Assert.Equal("Scene6minigame3", Play.Log("scene").Last());
 

@@ -84,7 +84,7 @@ public class Minigame5Tests
         float start = pumpkin.transform.localPosition.x;
         Play.Do("wait 0.04");
         Assert.Equal(velrovik.Pumpkin.State.ATTACK, pumpkin.GetCurrentState());
-        Assert.Contains("Dgi fall", Play.Log("anim"));
+        Assert.Contains("Brother fall", Play.Log("anim"));
         Play.Do("wait 1");
         Assert.Contains("flyDeath", Play.Log("audio"));
         Assert.Contains(Play.Log("audio"), a => a.StartsWith("ep-hp-1"));
