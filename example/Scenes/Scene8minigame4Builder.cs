@@ -14,7 +14,7 @@ public static class Scene8minigame4Builder
         Common.Camera();
         var parallax = Obj("Parallax").Add<ParallaxScrollingBackground>(p => p.layers = new List<ParallaxScrollingBackground.PSBElement>
         {
-            Layer(p, "sky", 1, 0.1f), Layer(p, "trees", 0, 0.5f), Layer(p, "road", -3.5f, 1f)
+            Layer(p, "sky", 0.1f), Layer(p, "trees", 0.5f), Layer(p, "road", 1f)
         });
         Obj("ground", null, 0, -3.8f, "ground").Box(40, 0.6f, true);
 
@@ -96,6 +96,6 @@ public static class Scene8minigame4Builder
         return go;
     }
 
-    static ParallaxScrollingBackground.PSBElement Layer(ParallaxScrollingBackground p, string name, float y, float speedRatio) =>
-        new ParallaxScrollingBackground.PSBElement { layer = Sprite(name, p.transform, 0, y).transform, tileSize = 20, speedRatio = speedRatio };
+    static ParallaxScrollingBackground.PSBElement Layer(ParallaxScrollingBackground p, string name, float speedRatio) =>
+        new ParallaxScrollingBackground.PSBElement { layer = Sprite(name, p.transform, 0, 0).transform, tileSize = 20, speedRatio = speedRatio };
 }
