@@ -17,7 +17,6 @@ public static class GameScenes
             {
                 Common.Persistent();
                 if (build != null) build.Invoke(null, null);
-                else Common.Camera();
             });
         }
     }
