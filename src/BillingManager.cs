@@ -21,13 +21,12 @@ public static class BillingManager
         paid = value;
     }
 
-    public static bool Purchase(Products product)
+    public static void Purchase(Products product)
     {
         Debug.Log("Purchase " + product + (paid ? ": paid" : ": unpaid"));
         if (paid)
         {
             CandyPanel.Instance.AddCandies(int.Parse(product.ToString().Substring("candies_".Length)));
         }
-        return paid;
     }
 }

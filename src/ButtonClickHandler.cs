@@ -12,7 +12,7 @@ public class ButtonClickHandler : MonoBehaviour
         GetComponent<Button>().onClick.AddListener(OnButtonClick);
     }
 
-    public void OnDisable()
+    private void OnDisable()
     {
         GetComponent<Button>().onClick.RemoveListener(OnButtonClick);
     }

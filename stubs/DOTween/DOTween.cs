@@ -278,7 +278,7 @@ namespace DG.Tweening
 
     public static class DOVirtual
     {
-        /// <summary>Calls back after `delay` seconds; like DOTween, by default it ignores Time.timeScale.</summary>
+        /// <summary>Calls back after `delay` seconds of scaled time, as every tween here runs (halted while Time.timeScale is 0).</summary>
         public static Tween DelayedCall(float delay, TweenCallback callback) =>
             new DelayTween(delay) { onComplete = callback };
 

@@ -5,8 +5,6 @@ public class Gesture
 {
     /// <summary>Screen position of the touch.</summary>
     public Vector2 position;
-    /// <summary>Move since the previous frame, in screen units.</summary>
-    public Vector2 deltaPosition;
     /// <summary>Move since the touch started, in screen units.</summary>
     public Vector2 swipeVector;
     public EasyTouch.SwipeDirection swipe;
@@ -19,7 +17,7 @@ public class Gesture
 public class EasyTouch
 {
     public delegate void GestureHandler(Gesture gesture);
-    public enum SwipeDirection { None, Left, Right, Up, Down, UpLeft, UpRight, DownLeft, DownRight, Other, All }
+    public enum SwipeDirection { None, Left, Right, Up, Down }
 
     public static event GestureHandler On_TouchStart, On_TouchDown, On_TouchUp, On_DragStart, On_Drag, On_DragEnd, On_SwipeEnd;
 
@@ -29,7 +27,7 @@ public class EasyTouch
     const float Threshold = 10f;
 
     static bool touching, dragging, swiping;
-    static Vector2 start, last;
+    static Vector2 start;
     static GameObject picked;
 
     internal static void Tick()
@@ -39,7 +37,7 @@ public class EasyTouch
         {
             touching = true;
             dragging = swiping = false;
-            start = last = pos;
+            start = pos;
             Camera cam = Camera.main;
             picked = cam == null ? null : Physics2D.Topmost(cam.ScreenToWorldPoint(pos), pickableLayers)?.gameObject;
             Raise(On_TouchStart, pos);
@@ -63,13 +61,12 @@ public class EasyTouch
             touching = dragging = swiping = false;
             picked = null;
         }
-        last = pos;
     }
 
     static void Raise(GestureHandler handler, Vector2 pos)
     {
         Vector2 move = pos - start;
-        handler?.Invoke(new Gesture { position = pos, deltaPosition = pos - last, swipeVector = move, swipe = Direction(move), pickedObject = picked });
+        handler?.Invoke(new Gesture { position = pos, swipeVector = move, swipe = Direction(move), pickedObject = picked });
     }
 
     /// <summary>The main direction of a move.</summary>
@@ -85,7 +82,7 @@ public class EasyTouch
         On_TouchStart = On_TouchDown = On_TouchUp = On_DragStart = On_Drag = On_DragEnd = On_SwipeEnd = null;
         pickableLayers = -1;
         touching = dragging = swiping = false;
-        start = last = Vector2.zero;
+        start = Vector2.zero;
         picked = null;
     }
 }

@@ -18,16 +18,12 @@ namespace PathologicalGames
         internal readonly Dictionary<string, SpawnPool> pools = new Dictionary<string, SpawnPool>();
 
         public SpawnPool this[string poolName] =>
-            pools.TryGetValue(poolName, out var pool) ? pool : pools[poolName] = new SpawnPool(poolName);
+            pools.TryGetValue(poolName, out var pool) ? pool : pools[poolName] = new SpawnPool();
     }
 
     public class SpawnPool
     {
         readonly List<(Transform prefab, Transform instance)> items = new List<(Transform, Transform)>();
-
-        public string poolName { get; }
-
-        public SpawnPool(string poolName) { this.poolName = poolName; }
 
         /// <summary>The spawned instances still out (active).</summary>
         public int Count => items.Count(i => i.instance && i.instance.gameObject.activeSelf);

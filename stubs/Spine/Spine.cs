@@ -23,11 +23,8 @@ namespace Spine
 
         public Skeleton(Component owner) { this.owner = owner; }
 
-        public string SkinName { get; private set; }
-
         public void SetSkin(string skinName)
         {
-            SkinName = skinName;
             Host.Log("spine", owner.gameObject.name + " skin " + skinName);
         }
 

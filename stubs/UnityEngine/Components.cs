@@ -173,7 +173,6 @@ namespace UnityEngine
         }
 
         public void Pause() => paused = playing;
-        public void UnPause() => paused = false;
 
         internal override void EngineTick(float dt, float unscaledDt)
         {
@@ -210,9 +209,7 @@ namespace UnityEngine
     {
         Vector3[] positions = new Vector3[2];
 
-        public int positionCount { get => positions.Length; set => Array.Resize(ref positions, value); }
         public void SetPosition(int index, Vector3 position) => positions[index] = position;
-        public Vector3 GetPosition(int index) => positions[index];
     }
 
     public class Light : Behaviour

@@ -13,7 +13,6 @@ namespace UnityEngine
         internal static readonly List<Object> pendingDestroy = new List<Object>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
-        static readonly List<(double at, Action act)> timers = new List<(double, Action)>();
         /// <summary>While above zero a scene or a clone is being built: Awake/OnEnable wait for its end.</summary>
         static int building;
         static readonly List<Component> awaiting = new List<Component>();
@@ -76,8 +75,6 @@ namespace UnityEngine
             if (!nowActive) StopCoroutines(c => c.owner.gameObject == go);
         }
 
-        internal static void Later(float seconds, Action act) => timers.Add((Time.timeD + seconds, act));
-
         // ---------------------------------------------------------------- destroy
 
         internal static void DestroyNow(Object obj)
@@ -118,9 +115,9 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- coroutines and invoke
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            var co = new Coroutine(owner, routine, name);
+            var co = new Coroutine(owner, routine);
             coroutines.Add(co);
             Step(co);
             return co;
@@ -185,7 +182,6 @@ namespace UnityEngine
                 if (i.rate > 0) i.at += i.rate; else invokes.Remove(i);
                 if (!i.owner.destroyed) i.owner.Call(i.method);
             }
-            foreach (var t in timers.Where(t => Time.timeD >= t.at - 1e-6).ToList()) { timers.Remove(t); t.act(); }
             foreach (var co in coroutines.ToList())
                 if (!co.done && co.stack.Count > 0 && Ready(co) && co.owner.gameObject.activeInHierarchy) Step(co);
 
@@ -289,7 +285,6 @@ namespace UnityEngine
             pendingDestroy.Clear();
             coroutines.Clear();
             invokes.Clear();
-            timers.Clear();
             awaiting.Clear();
             building = 0;
         }
@@ -348,9 +343,6 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) =>
             values.TryGetValue(key, out var v) && int.TryParse(v, out int i) ? i : defaultValue;
         public static void SetInt(string key, int value) => Set(key, value.ToString());
-        public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out var v) ? v : defaultValue;
-        public static void SetString(string key, string value) => Set(key, value);
-        public static void DeleteAll() { values.Clear(); Save(); }
 
         static void Set(string key, string value)
         {
@@ -370,12 +362,11 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
     }
 
     public static class SceneManager
@@ -401,7 +392,7 @@ namespace UnityEngine.SceneManagement
             foreach (var g in Engine.Live().Where(g => g.transform.parent == null && !g.keep).ToList()) Engine.DestroyNow(g);
             foreach (var g in Engine.objects.Where(g => g.prefab).ToList()) Engine.DestroyNow(g);
             Scene previous = active;
-            active = new Scene { name = sceneName, buildIndex = Host.scenes.Keys.ToList().IndexOf(sceneName) };
+            active = new Scene { name = sceneName };
             Host.Log("scene", sceneName);
             Engine.BeginBuild();
             try { Host.scenes[sceneName](); }

@@ -29,14 +29,10 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Engine.Clone(original, parent, false, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             Engine.Clone(original, null, true, (position, rotation));
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            Engine.Clone(original, parent, true, (position, rotation));
 
-        public static void Destroy(Object obj, float t = 0)
+        public static void Destroy(Object obj)
         {
-            if (!Alive(obj)) return;
-            if (t > 0) Engine.Later(t, () => Destroy(obj));
-            else Engine.pendingDestroy.Add(obj);
+            if (Alive(obj)) Engine.pendingDestroy.Add(obj);
         }
 
         public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
@@ -145,8 +141,6 @@ namespace UnityEngine
         public Component GetComponent(Type type) => go.GetComponent(type);
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-        public void SendMessage(string method, object arg = null) => go.SendMessage(method, arg);
 
         /// <summary>Per-frame work of a stand-in component on an active object.</summary>
         internal virtual void EngineTick(float dt, float unscaledDt) { }
@@ -180,7 +174,6 @@ namespace UnityEngine
         public Transform root => parentT == null ? this : parentT.root;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public Transform Find(string n) => children.FirstOrDefault(c => c.name == n);
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public Vector3 position
@@ -236,17 +229,15 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour owner;
         internal readonly IEnumerator root;
-        internal readonly string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waitingFor;
         internal double resumeAt;
         internal bool done;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator root, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator root)
         {
             this.owner = owner;
             this.root = root;
-            this.methodName = methodName;
             stack.Push(root);
         }
     }
@@ -265,15 +256,12 @@ namespace UnityEngine
 
         public static void print(object message) => Debug.Log(message);
 
-        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
+        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 
         public Coroutine StartCoroutine(string methodName) =>
-            Engine.StartCoroutine(this, (IEnumerator)Find(methodName).Invoke(this, null), methodName);
+            Engine.StartCoroutine(this, (IEnumerator)Find(methodName).Invoke(this, null));
 
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(c => c.owner == this && c.root == routine);
-        public void StopCoroutine(string methodName) => Engine.StopCoroutines(c => c.owner == this && c.methodName == methodName);
-        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(c => c == routine);
-        public void StopAllCoroutines() => Engine.StopCoroutines(c => c.owner == this);
 
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1);
         public void InvokeRepeating(string methodName, float time, float repeatRate)
@@ -281,7 +269,6 @@ namespace UnityEngine
             if (repeatRate <= 0.00001f) throw new ArgumentException("InvokeRepeating: repeat rate must be > 0");
             Engine.AddInvoke(this, methodName, time, repeatRate);
         }
-        public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
         public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
 
         internal System.Reflection.MethodInfo Find(string method)

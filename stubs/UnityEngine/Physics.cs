@@ -16,15 +16,11 @@ namespace UnityEngine
     public abstract class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
 
-        public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
+        public Rigidbody2D attachedRigidbody => gameObject.GetComponentInParent<Rigidbody2D>();
 
         internal bool Live => !destroyed && enabled && gameObject.activeInHierarchy;
-        internal Vector2 Center
-        {
-            get { Vector3 s = transform.lossyScale; return (Vector2)transform.position + new Vector2(offset.x * s.x, offset.y * s.y); }
-        }
+        internal Vector2 Center => transform.position;
         /// <summary>Half extents of the world box, or (radius, radius) for a circle.</summary>
         internal abstract Vector2 Half { get; }
         internal abstract bool IsCircle { get; }
@@ -140,7 +136,6 @@ namespace UnityEngine
     {
         public Collider2D collider;
         public float distance;
-        public Vector2 point;
     }
 
     public static class Physics2D
@@ -177,7 +172,7 @@ namespace UnityEngine
             foreach (var c in Colliders())
             {
                 float t = Cast(origin, d, radius, c);
-                if (t >= 0 && t <= distance) hits.Add(new RaycastHit2D { collider = c, distance = t, point = c.Closest(origin + d * t) });
+                if (t >= 0 && t <= distance) hits.Add(new RaycastHit2D { collider = c, distance = t });
             }
             return hits.OrderBy(h => h.distance).ToArray();
         }
@@ -309,7 +304,6 @@ namespace UnityEngine
         /// <summary>Host: names a layer, as the project's tag and layer settings would.</summary>
         public static void Register(int layer, string name) => names[layer] = name;
         public static int NameToLayer(string name) => names.Where(p => p.Value == name).Select(p => p.Key).DefaultIfEmpty(-1).First();
-        public static string LayerToName(int layer) => names.TryGetValue(layer, out var n) ? n : "";
 
         public static int GetMask(params string[] layerNames) =>
             layerNames.Select(NameToLayer).Where(l => l >= 0).Aggregate(0, (m, l) => m | 1 << l);

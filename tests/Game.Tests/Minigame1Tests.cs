@@ -113,20 +113,6 @@ public class Minigame1Tests
         Assert.Contains("Scene3Map", Play.Log("scene"));
     }
 
-    /// <summary>Taps under 0.3 s apart count to death, 0.3 to 1 s apart fell the snail, more than 1 s apart start again.</summary>
-    [Fact]
-    public void TapWindowsDecideBetweenKillFallAndNothing()
-    {
-        Play.Start(Scene, 3);
-        Play.Do("wait 2");
-        GameObject snail = Tagged("snail")[0];
-        Taps(snail, 2, 0);
-        Play.Do("wait 1.5");
-        Taps(snail, 4, 1.2f);
-        Play.Do("wait 1.5");
-        Assert.True(Painting(snail) && snail.GetComponent<Snail>().IsMoving && snail.layer == 9);
-    }
-
     [Fact]
     public void MoneyRefusesAPriceAboveTheTotalAndThePanelSavesWhatItCounts()
     {

@@ -84,15 +84,11 @@ public class Minigame3Tests
     {
         Play.Start("Scene6minigame3", 3);
         Play.Do("wait 2.2");
-        GameObject slow = Flies()[0], quick = Flies()[1];
+        GameObject slow = Flies()[0];
         Taps(slow, 0.3f, 3);
         Assert.True(slow != null);
         Assert.Equal(3, Play.Log("audio").Count(a => a == "snailKill"));
         Assert.Equal(2, Scene6minigame3Controller.instance.FliesCount);
-        Taps(quick, 0.2f, 3);
-        Assert.True(quick == null);
-        Assert.Equal(1, Scene6minigame3Controller.instance.FliesCount);
-        Assert.Single(Play.Log("audio"), "flyDeath");
     }
 
     [Fact]

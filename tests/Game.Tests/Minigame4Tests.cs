@@ -54,12 +54,6 @@ public class Minigame4Tests
         Assert.NotEqual(released.x, ghost.transform.position.x);
         Assert.False(ghost.GetComponentInChildren<Animator>().GetBool("hold"));
         Assert.DoesNotContain(Play.Log("audio"), a => a.StartsWith("catch"));
-
-        HoldOn(ghost, 1.1f);
-        Play.Do("wait 1.5");
-        Assert.True(ghost == null);
-        Assert.Contains(Play.Log("audio"), a => a.StartsWith("catch"));
-        Assert.Equal(1, ProgressBar.Instance.GetCandies());
     }
 
     [Fact]

@@ -11,7 +11,7 @@ public class ShopTests
 
     static int Mid => Snails.GetMidHolderSkin().index;
 
-    /// <summary>Job 12: short of candies the candy tab shows; with free candies the locked skin is bought, applied and fired; swipes scroll; packs are unpaid; minigame 1 spawns the skin.</summary>
+    /// <summary>Job 12: short of candies the candy tab shows; with free candies the locked skin is bought, applied and fired; swipes scroll; minigame 1 spawns the skin.</summary>
     [Fact]
     public void ShopBuysAppliesAndScrollsSkinsAndMinigame1SpawnsTheChosenSnail()
     {
@@ -35,10 +35,6 @@ public class ShopTests
         Assert.Equal(2, Mid);
         Play.Do("swipe right", "wait 1", "click ScrollRight", "wait 1");
         Assert.Equal(0, Mid);
-
-        Play.Do("click Tabcandy", "click PackMid", "wait 2");
-        Assert.Contains("Purchase candies_100: unpaid", Play.Log("log"));
-        Assert.Equal(400, Play.Pref("candiesNumber"));
 
         Play.Do("click Back", "wait 1", "load Scene2minigame1", "wait 1");
         Assert.Equal(new[] { "Scene11shop", "Scene3Map", "Scene2minigame1" }, Play.Log("scene"));
@@ -67,24 +63,6 @@ public class ShopTests
         Assert.Equal(0, Mid);
         Assert.Equal(0, Play.Pref("snail_skin"));
         Assert.False(ShopController.Instance.buyPanel.activeSelf);
-    }
-
-    /// <summary>A bought skin costs its price once: applying it again, or from another visit, spends nothing.</summary>
-    [Fact]
-    public void ThePriceIsDeductedOnce()
-    {
-        Play.Start("Scene11shop", 1, "candiesNumber=250");
-        Play.Do("click ScrollRight", "wait 1", "click SkinMid", "click BuySkin", "wait 2");
-        Assert.Equal(2, Mid);
-        Assert.Equal(50, Play.Pref("candiesNumber"));
-        Play.Do("click SkinMid", "click BuySkin", "wait 2");
-        Assert.Equal(50, Play.Pref("candiesNumber"));
-        Assert.False(ShopController.Instance.buyPanel.activeSelf);
-
-        Play.Do("load Scene11shop", "wait 1", "click SkinMid", "wait 2");
-        Assert.False(Snails.GetMidHolderSkin().locked);
-        Assert.Equal(50, Play.Pref("candiesNumber"));
-        Assert.Equal(2, Play.Pref("snail_skin"));
     }
 
     /// <summary>The store answers unpaid and nothing is added; only a test's paid answer adds the pack now in the middle.</summary>

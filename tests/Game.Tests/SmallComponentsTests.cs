@@ -13,6 +13,7 @@ public class SmallComponentsTests
         Play.Do("click PointerTest", "wait 0.1");
         Assert.Contains("Down", Play.Log("log"));
         Assert.Contains(Play.Log("log"), l => l.StartsWith("Clicked + "));
+        Assert.Equal(System.Enum.GetNames(typeof(PSV_Prototype.Scenes)), Object.FindObjectOfType<Test2>().names);
 
         Play.Do("load Scene3Map", "wait 0.1");
         Assert.Contains("candyBlow play", Play.Log("fx"));
