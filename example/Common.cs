@@ -127,4 +127,11 @@ public static class Common
         pause.onClick.AddListener(pb.OpenPanel);
         return pb;
     }
+
+    /// <summary>The button's next listener opens the scene through the game's own SkipCutScene on it.</summary>
+    public static Button GoesTo(this Button button, Scenes scene)
+    {
+        button.onClick.AddListener(button.gameObject.Add<velrovik.SkipCutScene>().Set("sceneGoTo", scene).GoToScene);
+        return button;
+    }
 }

@@ -1,6 +1,5 @@
 using PSV_Prototype;
 using UnityEngine;
-using velrovik;
 using static Build;
 
 /// <summary>
@@ -46,8 +45,7 @@ public static class Scene0menuBuilder
         });
 
         Transform canvas = Common.Canvas();
-        UnityEngine.UI.Button play = Button("Play", canvas);
-        play.onClick.AddListener(play.gameObject.Add<SkipCutScene>().Set("sceneGoTo", Scenes.Scene3Map).GoToScene);
+        Button("Play", canvas).GoesTo(Scenes.Scene3Map);
         UI("PointerTest", canvas, 700, -400).Add<Test>();
         Obj("SceneNames").Add<Test2>();
         GameObject result = UI("ResultPanel", canvas).Inactive();

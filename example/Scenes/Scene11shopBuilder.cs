@@ -1,7 +1,6 @@
 using PSV_Prototype;
 using UnityEngine;
 using UnityEngine.UI;
-using velrovik;
 using static Build;
 
 /// <summary>
@@ -69,7 +68,7 @@ public static class Scene11shopBuilder
         Button("FreeCandies", canvas, free.FreeCandies).transform.localPosition = new Vector3(800, -400, 0);
         Button back = Button("Back", canvas, shop.SetVisited);
         back.transform.localPosition = new Vector3(-820, 400, 0);
-        back.onClick.AddListener(back.gameObject.Add<SkipCutScene>().Set("sceneGoTo", Scenes.Scene3Map).GoToScene);
+        back.GoesTo(Scenes.Scene3Map);
     }
 
     /// <summary>The middle, right and left holders (in that order), each with its frame image first.</summary>

@@ -1,7 +1,6 @@
 using PSV_Prototype;
 using UnityEngine;
 using UnityEngine.UI;
-using velrovik;
 using static Build;
 
 /// <summary>
@@ -19,8 +18,7 @@ public static class Scene3MapBuilder
         for (int i = 0; i < firstScene.Length; i++)
         {
             Scenes scene = firstScene[i];
-            Button button = Button("Level" + i, canvas);
-            button.onClick.AddListener(button.gameObject.Add<SkipCutScene>().Set("sceneGoTo", scene).GoToScene);
+            Button button = Button("Level" + i, canvas).GoesTo(scene);
             button.interactable = false;
             GameObject glow = UI("Glow" + i, button.transform);
             glow.Add<Animator>();
@@ -41,8 +39,7 @@ public static class Scene3MapBuilder
         Obj("Map").Add<Map>(m => m.blocker = blocker);
 
         CandyPanel candyPanel = Common.CandyPanel(canvas);
-        Button shop = Button("Shop", canvas);
-        shop.onClick.AddListener(shop.gameObject.Add<SkipCutScene>().Set("sceneGoTo", Scenes.Scene11shop).GoToScene);
+        Button("Shop", canvas).GoesTo(Scenes.Scene11shop);
 
         GameObject bonus = UI("Bonus", canvas);
         GameObject bag = UI("BonusBag", bonus.transform);
@@ -64,8 +61,7 @@ public static class Scene3MapBuilder
         for (int i = 1; i < firstScene.Length; i++)
         {
             int index = i;
-            Button test = Button("TestUnlock" + i, canvas, () => unlock.Unlock(index));
-            test.onClick.AddListener(test.gameObject.Add<SkipCutScene>().Set("sceneGoTo", Scenes.Scene3Map).GoToScene);
+            Button("TestUnlock" + i, canvas, () => unlock.Unlock(index)).GoesTo(Scenes.Scene3Map);
         }
     }
 }

@@ -180,8 +180,9 @@ namespace DG.Tweening
             Make(target, () => target.text ?? "", v => target.text = v, endValue ?? "", duration, (from, to, p) =>
             {
                 // The new text is typed in while what is left of the old one shrinks away by the end.
-                int n = (int)Math.Round(to.Length * Mathf.Clamp01(p));
-                int left = Math.Min(from.Length, Math.Max(n, (int)Math.Round(from.Length * (1 - Mathf.Clamp01(p)))));
+                float q = Mathf.Clamp01(p);
+                int n = (int)Math.Round(to.Length * q);
+                int left = Math.Min(from.Length, Math.Max(n, (int)Math.Round(from.Length * (1 - q))));
                 return to.Substring(0, n) + (left > n ? from.Substring(n, left - n) : "");
             });
 
