@@ -21,6 +21,19 @@ public abstract class ShopTab : MonoBehaviour
     public void OnEnable()
     {
         EasyTouch.On_SwipeEnd += OnSwipe;
+
+        // The scroll coroutine stopped when the object was disabled, so its end is done here.
+        if (isScrolling)
+        {
+            isScrolling = false;
+            OnItemsShifted();
+            foreach (Transform item in GetItems())
+            {
+                item.DOKill();
+                item.localPosition = Vector3.zero;
+                item.localScale = Vector3.one;
+            }
+        }
     }
 
     public void OnDisable()

@@ -65,6 +65,19 @@ public class ShopTests
         Assert.False(ShopController.Instance.buyPanel.activeSelf);
     }
 
+    /// <summary>A tab switched away from in the middle of a scroll settles its skins and takes swipes again.</summary>
+    [Fact]
+    public void ATabLeftMidScrollSettlesAndScrollsAgain()
+    {
+        Play.Start("Scene11shop", 1);
+        Play.Do("swipe left", "click Tabcandy", "wait 1", "click Tabsnail");
+        Assert.All(Snails.skins, s => Assert.Equal(Vector3.one, s.transform.localScale));
+        Assert.All(Snails.skins, s => Assert.Equal(Vector3.zero, s.transform.localPosition));
+        Assert.Equal(1, Mid);
+        Play.Do("swipe left", "wait 1");
+        Assert.Equal(2, Mid);
+    }
+
     /// <summary>The store answers unpaid and nothing is added; only a test's paid answer adds the pack now in the middle.</summary>
     [Fact]
     public void UnpaidBillingAddsNothingAPaidPackAddsItsCandies()
