@@ -69,7 +69,8 @@ public class SnailDestroyer : MonoBehaviour
 
     IEnumerator EatSnail()
     {
-        // The counter drops before the search, so an eat is spent even when no snail is found.
+        // The counter drops before the search; a search that finds no snail ends the hunt and
+        // restores the configured count.
         countToEat--;
         isHunting = true;
         // Snails are found by tag, so ones whose tag was changed or whose objects are inactive are
@@ -97,7 +98,6 @@ public class SnailDestroyer : MonoBehaviour
                 // Removing the snail from the controller list is what lets the level reach its end
                 // condition.
                 Scene2minigame1Controller.instance.snails.Remove(snails[randomIndex]);
-                isHunting = false;
                 Destroy(snails[randomIndex]);
             });
 
@@ -112,11 +112,14 @@ public class SnailDestroyer : MonoBehaviour
             {
                 countToEat = countToEatTemp;
                 yield return new WaitForSeconds(1f);
+                isHunting = false;
                 DespawnDestroyer();
             }
         }
         else
         {
+            countToEat = countToEatTemp;
+            isHunting = false;
             DespawnDestroyer();
         }
     }

@@ -89,6 +89,15 @@ public class Minigame1Tests
         Assert.Equal(0, Play.Pref("candiesNumber"));
     }
 
+    /// <summary>Space between two eats of a hunt starts no second hunt: the snail eater still eats its two.</summary>
+    [Fact]
+    public void SpaceDuringAHuntStartsNoSecondHunt()
+    {
+        Play.Start(Scene, 3, "candiesNumber=15");
+        Play.Do("wait 3", "click BuyButton", "click AcceptSnail", "wait 2.6", "key Space", "wait 6");
+        Assert.Equal(2, Tagged("snail").Length);
+    }
+
     [Fact]
     public void TheClearedLevelGivesStarsCandiesLevelOneAndTheMap()
     {
