@@ -72,7 +72,7 @@ namespace velrovik
                         {
                             print("loop");
                             isJumping = false;
-                            StartAwake();
+                            AwakePumpkin();
                         });
                 }
             }
@@ -120,6 +120,7 @@ namespace velrovik
         private void AwakeAndIdle()
         {
             AudioController.PlaySound("atention");
+            groundGlowParticle.gameObject.SetActive(true);
             groundGlowParticle.Play();
             // The wait matches the wake-up animation length, and the state check keeps the idle
             // from overriding a sleep or attack that started in between.
