@@ -23,7 +23,7 @@ public static class Scene10minigame5Builder
         {
             float tile = i == 3 ? 80 : 20;
             GameObject layer = Obj("Layer" + i);
-            Obj("TileEnd", layer.transform, tile - Half);
+            Obj("TileStart", layer.transform, -Half);
             layers.Add(new MyNormalParallax.PSBElement { layer = layer.transform, tileSize = tile, speedRatio = ratios[i] });
         }
         Transform ground = layers[3].layer;

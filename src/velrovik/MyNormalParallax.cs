@@ -55,8 +55,8 @@ namespace velrovik
                     subLayer.position = p2;
 
                     // The recycle check uses the first child's position, so each layer's first
-                    // child marks its left edge.
-                    if (layer.GetChild(0).position.x <= Camera.main.transform.position.x - screenWidth)
+                    // child marks its left edge; a tile is moved once its right edge is off screen.
+                    if (layer.GetChild(0).position.x + tileSize <= Camera.main.transform.position.x - screenWidth)
                     {
                         var p1 = layer.position;
                         // With two copies, stepping forward two tile widths puts this copy just
@@ -73,7 +73,7 @@ namespace velrovik
                         }
                     }
 
-                    if (subLayer.GetChild(0).position.x <= Camera.main.transform.position.x - screenWidth)
+                    if (subLayer.GetChild(0).position.x + tileSize <= Camera.main.transform.position.x - screenWidth)
                     {
                         var p3 = subLayer.position;
                         p3.x += (tileSize * 2);
@@ -123,7 +123,7 @@ namespace velrovik
         void Start()
         {
             // With the usual centred camera this is half the screen width in world units, so a
-            // tile is recycled once its edge is half a screen left of the camera.
+            // tile is recycled once its right edge is half a screen left of the camera.
             screenWidth = Camera.main.ScreenToWorldPoint((Screen.width * Vector3.right)).x;
 
             for (int i = 0; i < layers.Count; i++)

@@ -49,6 +49,23 @@ public class Minigame5Tests
         Assert.Equal("Scene3Map", Play.Log("scene").Last());
     }
 
+    /// <summary>Each scrolling layer and its copy, one tile wide each from their first child, keep the screen covered.</summary>
+    [Fact]
+    public void TheScrollingLayersKeepTheScreenCovered()
+    {
+        Play.Start("Scene10minigame5", 1);
+        float half = Camera.main.orthographicSize * Camera.main.aspect;
+        for (int i = 0; i < 80; i++)
+        {
+            Play.Do("wait 0.5");
+            foreach (var layer in Object.FindObjectOfType<MyNormalParallax>().layers)
+            {
+                float[] lefts = { layer.layer.GetChild(0).position.x, GameObject.Find(layer.layer.name + "(Clone)").transform.GetChild(0).position.x };
+                Assert.True(lefts.Min() <= -half && lefts.Max() + layer.tileSize >= half && lefts.Max() - lefts.Min() <= layer.tileSize + 0.01f);
+            }
+        }
+    }
+
     /// <summary>Only a sleeping pumpkin more than 2 and less than 10 units ahead of the hero wakes, one each 3 or 4 s; a sleeping one never attacks.</summary>
     [Fact]
     public void OnlySleepingPumpkinsBetweenTwoAndTenUnitsAheadWake()
@@ -66,7 +83,7 @@ public class Minigame5Tests
         Assert.DoesNotContain(Play.Log("audio"), a => a.StartsWith("boo"));
     }
 
-    /// <summary>An awake pumpkin attacks within 3 units of the bag: the hero falls, two candies go (never below zero), it hops 9 units away and back to sleep.</summary>
+    /// <summary>An awake pumpkin attacks within 3 units of the bag: the hero falls, two candies go (never below zero), it hops 9 units away and back to sleep, and a tap wakes it with its glow again.</summary>
     [Fact]
     public void AwakePumpkinAttacksWithinThreeUnitsOfTheBagAndCandiesNeverGoBelowZero()
     {
@@ -96,5 +113,10 @@ public class Minigame5Tests
         Play.Do("wait 11.2");
         Assert.Equal(start, pumpkin.transform.localPosition.x, 3);
         Assert.Equal(velrovik.Pumpkin.State.SLEEP, pumpkin.GetCurrentState());
+
+        int glows = Play.Log("fx").Count(l => l == "GroundGlow play");
+        Tap(pumpkin.transform.position);
+        Play.Do("wait 0.6");
+        Assert.Equal(glows + 1, Play.Log("fx").Count(l => l == "GroundGlow play"));
     }
 }
