@@ -37,7 +37,7 @@ public class Fly : MonoBehaviour
 
     void Update()
     {
-        if (mooving)
+        if (mooving && !Stuned)
             GetNextMoovePoint();
         if(path != null)
         {
@@ -147,6 +147,7 @@ public class Fly : MonoBehaviour
                 
                 Scene6minigame3Controller.instance.FliesCount--;
                 DieAction();
+                return;
             }
         }
         else
