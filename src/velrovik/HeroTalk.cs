@@ -36,14 +36,7 @@ namespace velrovik {
 					// Clears isTalking before the retry so the line plays instead of queueing
 					// again.
 					isTalking = false;
-					float sayLength = Say(resourceName);
-
-					// speachDelay grows by each deferred clip's length for that clip's duration,
-					// so later requests wait behind it.
-					speachDelay += sayLength;
-					DOVirtual.DelayedCall(sayLength, () => {
-						speachDelay -= sayLength;
-					});
+					Say(resourceName, isSitting);
 				});
 				return 0;
 			}
@@ -57,9 +50,13 @@ namespace velrovik {
 			isTalking = true;
 
 			float length = MyAudioController.GetInstance().PlaySound(resourceName, heroSource);
+			// speachDelay grows by each clip's length for that clip's duration, so later requests
+			// wait behind it.
+			speachDelay += length;
 			// Returns to the stopped pose 0.1 seconds after the clip ends, unless the scene
 			// changed.
 			DOVirtual.DelayedCall(length + 0.1f, () => {
+				speachDelay -= length;
 				if (!isTheSameScene()) {
 					return;
 				}
