@@ -32,10 +32,10 @@ public class CommonSnail : Snail
     IEnumerator tap;
     public override void TapAction()
     {
-        // A new enumerator is created first, so StopCoroutine here does not stop an earlier tap
-        // still running.
+        // An earlier tap still running is stopped before the new one starts.
+        if (tap != null)
+            StopCoroutine(tap);
         tap = TapActionCr();
-        StopCoroutine(tap);
         StartCoroutine(tap);
     }
 
@@ -112,8 +112,16 @@ public class CommonSnail : Snail
         IsPainting = false;
         IsMoving = false;
         snailAnimator.SetTrigger("death");
-        // The snail is removed after the current death clip finishes; assumes layer 0 has a clip
-        // playing.
+        StartCoroutine(DisableAfterDeathClip());
+    }
+
+    /// <summary>
+    /// The snail is removed after the death clip finishes; the animator enters that clip on its next
+    /// update, so its length is read a frame later.
+    /// </summary>
+    IEnumerator DisableAfterDeathClip()
+    {
+        yield return null;
         Invoke("DisableSnail", LenthAnimation(snailAnimator));
     }
 
