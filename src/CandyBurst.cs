@@ -91,10 +91,11 @@ public class CandyBurst : MonoBehaviour
 
             candies[i].localPosition = new Vector2(randomX, randomY);
             AudioController.PlaySound("candies");
+            candies[i].DOKill();
             candies[i].DOScale(new Vector3(1f, 1f, 1f), 0.5f).SetEase(Ease.OutBack);
 
-            // Each candy spins by 120 to 720 degrees per second, with no end, using incremental
-            // loops.
+            // Each candy spins by 120 to 720 degrees per second until the next burst kills it, using
+            // incremental loops.
             candies[i].DOBlendableLocalRotateBy(new Vector3(0,0, rotationSpeed), 1.0f,
                 RotateMode.Fast).SetEase(Ease.Linear).SetLoops(-1, LoopType.Incremental);
         }

@@ -12,10 +12,13 @@ public class PauseButton : ButtonClickHandler {
 	private bool panel_shown;
 
 	/// <summary>
-	/// Resets to hidden through the non-tween path, which never calls PauseToggle, so enabling does
-	/// not change timeScale.
+	/// Resets to hidden through the non-tween path, which never calls PauseToggle; a pause left on
+	/// while the button was disabled is lifted first.
 	/// </summary>
 	new public void OnEnable() {
+		if (isPaused) {
+			PauseToggle();
+		}
 		ShowPannel(false, false);
 
 		blocker.OnClick += OnBlockerClick;

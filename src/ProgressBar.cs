@@ -34,6 +34,7 @@ public class ProgressBar : MonoBehaviour {
 	}
 
 	public void EmptyBar() {
+		totalPoints = 0;
 		// Drains five times faster than filling.
 		slider.DOValue(0, slider.value / fillSpeed / 5).SetEase(Ease.OutQuad);
 	}
