@@ -281,7 +281,7 @@ public class Scene6minigame3Controller : MonoBehaviour
                 // CancelInvoke only stops future calls, so the clip already playing is stopped
                 // separately.
                 CancelInvoke("FlySound");
-                AudioController.StopSound("FlySound");
+                AudioController.StopSound("fly3");
                 handHelp.SetActive(true);
                 currentStage = switchStage;
                 StartSlimeMinigame();

@@ -204,7 +204,7 @@ abstract public class Snail : MonoBehaviour
                     transform.GetChild(1).localScale = new Vector2(Mathf.Abs(transform.GetChild(1).localScale.x) * -1,
                                                                 transform.GetChild(1).localScale.y);
 
-                    if ((Direction.x > transform.position.x))
+                    if ((Direction.x > 0))
                     {
                         transform.GetChild(1).localScale = new Vector2(Mathf.Abs(transform.GetChild(1).localScale.x) * -1,
                                                                    transform.GetChild(1).localScale.y);

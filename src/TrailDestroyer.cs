@@ -41,9 +41,8 @@ public class TrailDestroyer : Snail
         IsPainting = false;
         IsMoving = true;
 
-        // Reset here so that the next enable starts with the wash pending again.
-        isWashDone = false;
-        transform.DOScale(Vector2.zero , 0.5f).OnComplete(() => gameObject.SetActive(false));
+        // Reset once shrunk so that the next enable starts with the wash pending again.
+        transform.DOScale(Vector2.zero , 0.5f).OnComplete(() => { isWashDone = false; gameObject.SetActive(false); });
 
     }
 
