@@ -4,7 +4,7 @@ using System;
 using UnityEngine;
 
 namespace velrovik {
-	[RequireComponent(typeof(SpineAnimation))]
+	[RequireComponent(typeof(SkeletonAnimation))]
 	public abstract class SpineHero : Hero {
 
 		private SkeletonAnimation skAnim;

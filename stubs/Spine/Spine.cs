@@ -42,10 +42,7 @@ namespace Spine.Unity
         public SkeletonData GetSkeletonData(bool quiet) => data;
     }
 
-    /// <summary>The type a script's RequireComponent names: every SkeletonAnimation is one.</summary>
-    public abstract class SpineAnimation : MonoBehaviour { }
-
-    public class SkeletonAnimation : SpineAnimation
+    public class SkeletonAnimation : MonoBehaviour
     {
         public SkeletonDataAsset skeletonDataAsset = new SkeletonDataAsset();
         public bool loop;
