@@ -146,7 +146,7 @@ namespace velrovik
 
         public GameObject SpawnSmoke(Vector3 pos)
         {
-            return (GameObject)Instantiate(smokePrefab, pos, Quaternion.identity);
+            return Instantiate(smokePrefab, pos, Quaternion.identity);
         }
 
         public void AddSpawnedItem(GameObject item)
@@ -156,13 +156,13 @@ namespace velrovik
 
         private Item SpawnItem(Vector3 startPos)
         {
-            GameObject item = (GameObject)Instantiate(itemPrefabs[Random.Range(0, itemPrefabs.Length)], startPos, Quaternion.identity);
+            GameObject item = Instantiate(itemPrefabs[Random.Range(0, itemPrefabs.Length)], startPos, Quaternion.identity);
             return item.GetComponent<Item>();
         }
 
         private ItemContainer SpawnContainer(GameObject prefab, Vector3 pos)
         {
-            GameObject item = (GameObject)Instantiate(prefab, pos, Quaternion.identity);
+            GameObject item = Instantiate(prefab, pos, Quaternion.identity);
             return item.GetComponent<ItemContainer>();
         }
 

@@ -128,7 +128,7 @@ namespace velrovik
 
         private GameObject CreateLollipop()
         {
-            return (GameObject)Instantiate(lollipopPrefab, lolipopSpriteRenderer.transform.position, Quaternion.identity);
+            return Instantiate(lollipopPrefab, lolipopSpriteRenderer.transform.position, Quaternion.identity);
         }
 
         public static MonsterController GetInstance()
