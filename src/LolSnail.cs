@@ -23,22 +23,20 @@ public class LolSnail : MonoBehaviour
     void ShowSnail()
     {
         // Integer Range gives 0 to 3, one per corner.
-        int temp = Random.Range(0, 4);
-
-        switch (temp)
+        switch ((Pos)Random.Range(0, 4))
         {
-            case 0:
+            case Pos.LeftTop:
                 // Scale flips the parent to face inward, e.g. (-1, -1) mirrors both axes for the
                 // top-left corner.
                 CornerChooser(leftTop, new Vector2(-1, -1));
                 break;
-            case 1:
+            case Pos.LeftBott:
                 CornerChooser(leftBott, new Vector2(-1, 1));
                 break;
-            case 2:
+            case Pos.RightTop:
                 CornerChooser(rightTop, new Vector2(1, -1));
                 break;
-            case 3:
+            case Pos.RightBott:
                 CornerChooser(rightBott, new Vector2(1, 1));
                 break;
         }

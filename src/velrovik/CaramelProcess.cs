@@ -138,9 +138,9 @@ namespace velrovik
 
         public void SpawnContainer(Vector3 pos, ItemContainerType type)
         {
-            // Type 0, the box, starts 4 units left of its slot and the trash box 4 to the right,
-            // so each slides in from its own edge.
-            ItemContainer container = SpawnContainer(containerPrefabs[(int)type], new Vector3((int)type == 0 ? pos.x - 4 : pos.x + 4, pos.y, pos.z));
+            // The box starts 4 units left of its slot and the trash box 4 to the right, so each
+            // slides in from its own edge.
+            ItemContainer container = SpawnContainer(containerPrefabs[(int)type], new Vector3(type == ItemContainerType.BOX ? pos.x - 4 : pos.x + 4, pos.y, pos.z));
             container.MoveToStartingPosition();
         }
 

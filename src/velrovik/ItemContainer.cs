@@ -58,8 +58,8 @@ namespace velrovik
         public void ScaleToNormalSize()
         {
            Vector3 localScale = new Vector3();
-           // The box, type 0, is mirrored so it faces inward from the left edge.
-           localScale.x = (int)type==0 ? -1 : 1;
+           // The box is mirrored so it faces inward from the left edge.
+           localScale.x = type == ItemContainerType.BOX ? -1 : 1;
            localScale.y = 1;
            localScale.z = 1;
             transform.DOScale(localScale, 0.7f);
@@ -100,7 +100,7 @@ namespace velrovik
             Vector3 pos = transform.position;
             // World x of the right screen edge; crates sit 2.5 units in from either edge.
             float screenWidth = Camera.main.ScreenToWorldPoint(Vector3.right * Screen.width).x;
-            if ((int)type == 0)
+            if (type == ItemContainerType.BOX)
             {
                 pos.x = -screenWidth+2.5f;
             } else if(type == ItemContainerType.TRASH_BOX)
