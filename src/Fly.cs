@@ -88,9 +88,7 @@ public class Fly : MonoBehaviour
     /// </summary>
     private float TimeToSpeed(float time)
     {
-        time = Mathf.Abs(0.99f - time);
-        return time *= 1000;
-        
+        return Mathf.Abs(0.99f - time) * 1000;
     }
 
     /// <summary>
@@ -244,8 +242,7 @@ public class Fly : MonoBehaviour
     }
     public float GetDistance(Vector2 obj1, Vector2 obj2)
     {
-        float distance = Vector2.Distance(obj1, obj2);
-        return distance;
+        return Vector2.Distance(obj1, obj2);
     }
 
 

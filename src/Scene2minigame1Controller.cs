@@ -128,7 +128,7 @@ public class Scene2minigame1Controller : MonoBehaviour
     {
         // The cleaner follows the finger only when the touch hits no collider, so dragging a snail
         // does not move it.
-        if ((gesture.pickedObject == null) == true)
+        if (gesture.pickedObject == null)
         {
             cleaner.transform.position = gesture.GetTouchToWorldPoint(10f);
         }

@@ -219,8 +219,7 @@ public class Scene6minigame3Controller : MonoBehaviour
     }
     public float GetDistance(Vector2 obj1,Vector2 obj2)
     {
-        float result = Vector2.Distance(obj1, obj2);
-        return result;
+        return Vector2.Distance(obj1, obj2);
     }
 
     [ContextMenu("Spawn")]

@@ -204,7 +204,7 @@ abstract public class Snail : MonoBehaviour
                     transform.GetChild(1).localScale = new Vector2(Mathf.Abs(transform.GetChild(1).localScale.x) * -1,
                                                                 transform.GetChild(1).localScale.y);
 
-                    if ((Direction.x > 0))
+                    if (Direction.x > 0)
                     {
                         transform.GetChild(1).localScale = new Vector2(Mathf.Abs(transform.GetChild(1).localScale.x) * -1,
                                                                    transform.GetChild(1).localScale.y);
@@ -245,8 +245,7 @@ abstract public class Snail : MonoBehaviour
 
     public float GetDistance(Vector2 obj1, Vector2 obj2)
     {
-        float distance = Vector2.Distance(obj1, obj2);
-        return distance;
+        return Vector2.Distance(obj1, obj2);
     }
 
     public bool IsPainting

@@ -174,7 +174,7 @@ namespace velrovik
         {
             foreach (var item in spawnedItems)
             {
-                if ((item!=null))
+                if (item != null)
                 {
                     DestroyImmediate(item.gameObject);
                 }

@@ -138,11 +138,9 @@ namespace velrovik
 
         private float Jump(float offset)
         {
-            float duration;
-
             groundGlowParticle.gameObject.SetActive(false);
 
-            duration = SetAnimFollowedByIdle("up");
+            float duration = SetAnimFollowedByIdle("up");
             float newPosX = transform.localPosition.x + offset;
             float startingY = transform.localPosition.y;
 
