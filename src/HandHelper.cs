@@ -14,7 +14,7 @@ public class HandHelper : MonoBehaviour
     /// <summary>
     /// Number of times the hand demo plays before hiding.
     /// </summary>
-    int i = 2;
+    int passesLeft = 2;
 
     private void Start()
     {
@@ -24,8 +24,8 @@ public class HandHelper : MonoBehaviour
     }
 
     /// <summary>
-    /// One pass takes 3 s: move to the target, press sprite, return, then start again until i
-    /// reaches zero.
+    /// One pass takes 3 s: move to the target, press sprite, return, then start again until
+    /// passesLeft reaches zero.
     /// </summary>
     public IEnumerator Move()
     {
@@ -39,8 +39,8 @@ public class HandHelper : MonoBehaviour
         yield return new WaitForSeconds(1f);
         spriteRenderer.sprite = sprites[0];
 
-        i--;
-        if (i != 0)
+        passesLeft--;
+        if (passesLeft != 0)
             StartCoroutine("Move");
         else
             gameObject.SetActive(false);

@@ -154,24 +154,24 @@ public class Scene2minigame1Controller : MonoBehaviour
         // snails move at 4 * 0.25 = 1.
         for (int i = 0; i < snailsToSpawn; i++)
         {
-            GameObject tempPrefab = Instantiate(SkinChanger.GetSkinPrefab(Enums.MonsterType.snail, snailPrefabs));
-            tempPrefab.transform.parent = snailsContainer;
-            tempPrefab.transform.position = new Vector2(Random.Range(-6f, 6f), Random.Range(-2.5f, 2f));
-            tempPrefab.GetComponent<Snail>().trailColor = new Color(Random.Range(0f, 1f), Random.Range(0f, 1f), Random.Range(0f, 1f), 0.9f);
-            tempPrefab.GetComponent<Snail>().speed = snailsToSpawn * 0.25f;
+            GameObject snail = Instantiate(SkinChanger.GetSkinPrefab(Enums.MonsterType.snail, snailPrefabs));
+            snail.transform.parent = snailsContainer;
+            snail.transform.position = new Vector2(Random.Range(-6f, 6f), Random.Range(-2.5f, 2f));
+            snail.GetComponent<Snail>().trailColor = new Color(Random.Range(0f, 1f), Random.Range(0f, 1f), Random.Range(0f, 1f), 0.9f);
+            snail.GetComponent<Snail>().speed = snailsToSpawn * 0.25f;
 
-            SpriteRenderer[] temp = tempPrefab.GetComponentsInChildren<SpriteRenderer>();
+            SpriteRenderer[] sprites = snail.GetComponentsInChildren<SpriteRenderer>();
 
-            foreach (SpriteRenderer temp2 in temp)
+            foreach (SpriteRenderer sprite in sprites)
             {
                 // Offsetting sorting order by 10 per snail keeps each snail's sprites drawn
                 // together instead of interleaving with another snail's.
-                temp2.sortingOrder += i * 10;
+                sprite.sortingOrder += i * 10;
             }
 
-            snails.Add(tempPrefab);
+            snails.Add(snail);
 
-            tempPrefab.SetActive(true);
+            snail.SetActive(true);
         }
     }
 

@@ -228,12 +228,12 @@ public class Scene6minigame3Controller : MonoBehaviour
         // The loop runs fliesToSpawn times. The fliesCount parameter is not used here.
         for (int i = 0; i < fliesToSpawn; i++)
         {
-            GameObject tempFly = Instantiate(SkinChanger.GetSkinPrefab(Enums.MonsterType.fly, flies));
-            tempFly.transform.localScale = new Vector2(0, 0);
-            tempFly.name = tempFly.name.Replace("(Clone)", " ");
-            tempFly.transform.DOScale(new Vector2(.75f,.75f), 0.5f).SetEase(Ease.OutBack);
+            GameObject fly = Instantiate(SkinChanger.GetSkinPrefab(Enums.MonsterType.fly, flies));
+            fly.transform.localScale = new Vector2(0, 0);
+            fly.name = fly.name.Replace("(Clone)", " ");
+            fly.transform.DOScale(new Vector2(.75f,.75f), 0.5f).SetEase(Ease.OutBack);
                 
-                tempFly.transform.position = new Vector2(Random.Range(-7.5f, 7.5f), Random.Range(-3, 3.5f));
+                fly.transform.position = new Vector2(Random.Range(-7.5f, 7.5f), Random.Range(-3, 3.5f));
             }
 
         

@@ -32,25 +32,25 @@ public class Scene7 : MonoBehaviour
     /// </summary>
     IEnumerator Scene7Action()
     {
-        float temp;
+        float delay;
 
-        temp = 4;
+        delay = 4;
         peppaAnimator.SetTrigger("walk");
         geeAnimator.SetTrigger("walk");
-        peppa.DOMoveX(peppa.position.x + 5, temp).SetEase(Ease.Linear);
-        gee.DOMoveX(-5.5f, temp).SetEase(Ease.Linear);
-        yield return new WaitForSeconds(temp);
+        peppa.DOMoveX(peppa.position.x + 5, delay).SetEase(Ease.Linear);
+        gee.DOMoveX(-5.5f, delay).SetEase(Ease.Linear);
+        yield return new WaitForSeconds(delay);
 
-        temp = 1;
+        delay = 1;
         peppaAnimator.SetTrigger("idle");
         geeAnimator.SetTrigger("idle");
-        yield return new WaitForSeconds(temp);
+        yield return new WaitForSeconds(delay);
         peppaAnimator.SetTrigger("talk");
         yield return new WaitForSeconds(AudioController.PlaySound("hp-28"));
 
-        temp = 2;
+        delay = 2;
         peppaAnimator.SetTrigger("gun");
-        yield return new WaitForSeconds(temp);
+        yield return new WaitForSeconds(delay);
 
         SceneLoader.Instance.SwitchToScene(Scenes.Scene8minigame4, SceneLoader.TransitionMethod.Default);
     }

@@ -47,15 +47,15 @@ public class SkinTab : ShopTab
     void Start()
     {
         currentSkinIndex = PlayerPrefs.GetInt(monsterType + "_skin");
-        Transform[] dummyArr = new Transform[skins.Length];
+        Transform[] newParents = new Transform[skins.Length];
 
         // skinHolders[0] is the middle holder. The saved index must match a skin in the array, or
         // this loop never ends.
         while (skinHolders[0].GetComponentInChildren<Skin>().index != currentSkinIndex)
         {
-            for (int i = 0; i < dummyArr.Length; i++)
+            for (int i = 0; i < newParents.Length; i++)
             {
-                dummyArr[i] = skins[i].transform.parent;
+                newParents[i] = skins[i].transform.parent;
             }
 
             for (int i = 0; i < skins.Length; i++)
@@ -63,11 +63,11 @@ public class SkinTab : ShopTab
                 ///Getting new parent.
                 if (i == 0)
                 {
-                    skins[i].transform.SetParent(dummyArr[skins.Length - 1], true);
+                    skins[i].transform.SetParent(newParents[skins.Length - 1], true);
                 }
                 else
                 {
-                    skins[i].transform.SetParent(dummyArr[i - 1], true);
+                    skins[i].transform.SetParent(newParents[i - 1], true);
                 }
 
                 skins[i].transform.localPosition = Vector3.zero;

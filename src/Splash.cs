@@ -44,13 +44,13 @@ public class Splash : MonoBehaviour
             AudioController.PlaySound("splash", 0.5f);
         }
 
-        ParticleSystem[] temp = paintDrops.GetComponentsInChildren<ParticleSystem>();
+        ParticleSystem[] drops = paintDrops.GetComponentsInChildren<ParticleSystem>();
 
-        for (int i = 0; i < temp.Length; i++)
+        for (int i = 0; i < drops.Length; i++)
         {
             // The drops take the spot's own colour, so the splash matches the trail.
-            temp[i].startColor = GetComponent<SpriteRenderer>().color;
-            temp[i].Play();
+            drops[i].startColor = GetComponent<SpriteRenderer>().color;
+            drops[i].Play();
         }
     }
 }

@@ -91,9 +91,9 @@ namespace velrovik
 
         private Vector3 MouseToWorldPos()
         {
-            Vector3 temp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            temp.z = 0;
-            return temp;
+            Vector3 position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            position.z = 0;
+            return position;
         }
 
         public static void SetClicking(bool possible)
