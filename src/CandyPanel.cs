@@ -54,7 +54,7 @@ public class CandyPanel : MonoBehaviour
     {
         timeMultiplier = 1;
         icon.localScale = Vector3.one;
-        panel.DOLocalMoveX(0, 0.25f).SetEase(Ease.OutBack).OnComplete(() => panelIsShown = true); ;
+        panel.DOLocalMoveX(0, 0.25f).SetEase(Ease.OutBack).OnComplete(() => panelIsShown = true);
     }
 
     public void PanelAlert()

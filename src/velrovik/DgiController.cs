@@ -178,7 +178,7 @@ namespace velrovik
             LevelProgress.instance.SetStars(3);
             LevelProgress.instance.ShowPanel();
             CandyPanel.Instance.AddCandies(ProgressBar.Instance.GetCandies(), true, true);
-            yield return new WaitForSeconds((MyAudioController.GetInstance().PlaySound("hp-33") + 0.5f));
+            yield return new WaitForSeconds(MyAudioController.GetInstance().PlaySound("hp-33") + 0.5f);
         }
 
         private void HideGameplayCanvas()

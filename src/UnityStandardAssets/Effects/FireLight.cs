@@ -24,7 +24,7 @@ namespace UnityStandardAssets.Effects
             if (m_Burning)
             {
                 // PerlinNoise returns roughly 0..1, so intensity swings between about 0 and 2.
-                m_Light.intensity = 2 * Mathf.PerlinNoise(m_Rnd + Time.time, m_Rnd + 1 + Time.time * 1f); ;
+                m_Light.intensity = 2 * Mathf.PerlinNoise(m_Rnd + Time.time, m_Rnd + 1 + Time.time * 1f);
 
                 var a = Mathf.PerlinNoise(m_Rnd + Time.time*2, m_Rnd + 1 + Time.time * 2) - 0.5f;
                 var b = Mathf.PerlinNoise(m_Rnd + 2 + Time.time*2, m_Rnd + 3 + Time.time * 2) - 0.5f;
