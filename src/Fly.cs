@@ -67,10 +67,10 @@ public class Fly : MonoBehaviour
         movePoints[0] = lastPoint;
         movePoints[movePoints.Length - 1] = lastPoint;
 
-        mooveTime = TimeToSpeed(speed);
+        mooveTime = SpeedToTime(speed);
 
         // Path duration is half of mooveTime, e.g. speed 0.5 gives mooveTime 490 and a 245 s lap.
-        path = transform.DOPath(movePoints, TimeToSpeed(speed)/2, PathType.CatmullRom, PathMode.Sidescroller2D)
+        path = transform.DOPath(movePoints, SpeedToTime(speed)/2, PathType.CatmullRom, PathMode.Sidescroller2D)
                               .OnUpdate(() =>
                                 {
                                     gameObject.transform.DOScale(new Vector3(0.75f, 0.75f, 0.75f), 0f);
@@ -86,9 +86,9 @@ public class Fly : MonoBehaviour
     /// Maps speed in 0..1 to a duration: 0.99 gives 0, 0 gives 990, so a higher speed means a
     /// shorter lap.
     /// </summary>
-    private float TimeToSpeed(float time)
+    private float SpeedToTime(float speed)
     {
-        return Mathf.Abs(0.99f - time) * 1000;
+        return Mathf.Abs(0.99f - speed) * 1000;
     }
 
     /// <summary>
@@ -99,7 +99,7 @@ public class Fly : MonoBehaviour
     {
         mooveTime -= Time.deltaTime;
 
-        float percentOfMoovePath = Mathf.Abs((mooveTime/TimeToSpeed(speed)) - 0.015f - 1f);
+        float percentOfMoovePath = Mathf.Abs((mooveTime/SpeedToTime(speed)) - 0.015f - 1f);
         
         Vector3 newPosition = path.PathGetPoint(percentOfMoovePath);
 

@@ -30,10 +30,10 @@ public class MoneyManager : MonoBehaviour
     /// </returns>
     public bool BuySomething(int price)
     {
-        var subractResult = PlayerPrefs.GetInt("candiesNumber");
+        var currentMoney = PlayerPrefs.GetInt("candiesNumber");
 
         // An exact balance is allowed: a price equal to the total leaves zero.
-        if (subractResult - price < 0)
+        if (currentMoney - price < 0)
         {
             return false;
         }
