@@ -55,7 +55,7 @@ public static class AudioController
         float length = delay;
         foreach (string entry in sequence)
         {
-            length += entry.StartsWith("||") ? float.Parse(entry.Substring(2), System.Globalization.CultureInfo.InvariantCulture) : GetSoundsLength(entry);
+            length += entry.StartsWith("||") ? PauseLength(entry) : GetSoundsLength(entry);
         }
         if (sequencer == null)
         {
@@ -70,8 +70,16 @@ public static class AudioController
         yield return new WaitForSeconds(delay);
         foreach (string entry in sequence)
         {
-            yield return new WaitForSeconds(entry.StartsWith("||") ? float.Parse(entry.Substring(2), System.Globalization.CultureInfo.InvariantCulture) : PlaySound(entry));
+            yield return new WaitForSeconds(entry.StartsWith("||") ? PauseLength(entry) : PlaySound(entry));
         }
+    }
+
+    /// <summary>
+    /// The seconds of a "||0.5" pause entry.
+    /// </summary>
+    private static float PauseLength(string entry)
+    {
+        return float.Parse(entry.Substring(2), System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public static void PlaySoundStatic(string name)
